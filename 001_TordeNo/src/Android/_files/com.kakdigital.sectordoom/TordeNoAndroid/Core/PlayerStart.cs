@@ -1,0 +1,11 @@
+using System.Xml.Serialization;
+using Microsoft.Xna.Framework;
+using Snippets;
+
+namespace TordeNo
+{   
+    class PlayerStart : GameObject
+    {
+
+    }
+}

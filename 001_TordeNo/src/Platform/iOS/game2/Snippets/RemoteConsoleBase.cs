@@ -1,0 +1,105 @@
+using System;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace Snippets
+{
+	/*
+	Base connector for RemoteConsole, for creating own editors in
+	Windows, Mac, Linux, or other OS's.
+	*/
+	public abstract class RemoteConsoleBase
+	{
+		Socket mainSocket;
+		
+		protected RemoteConsoleBase()
+		{
+		}
+
+		/* overrides: */
+
+		public abstract void	OnRemoteConsoleMessageReceived(string str);
+		
+		protected void	baseInitialize(System.Net.IPAddress ip, int port)
+		{
+		}
+		
+		private void connectCallback(object sender, SocketAsyncEventArgs args)
+		{
+			Socket s = null;
+
+			if (args.SocketError != SocketError.Success)
+			{
+				return;
+			}
+
+			try
+			{
+				s = (Socket)args.UserToken;
+				mainSocket = s;
+				send("Hello");
+				while (true)
+					OnRemoteConsoleMessageReceived(readData());
+			} catch (Exception)
+			{
+				if (s != null)
+					s.Close();
+				OnDisconnect();
+			}
+		}
+		
+		ManualResetEvent readDone = new ManualResetEvent(false);
+		
+		public virtual void OnDisconnect()
+		{}
+		
+		protected void send(string str)
+		{
+			byte[] fdata;
+			byte[] data;
+			
+			data = cpp.stringToBytes(str);
+			fdata = new byte[4 + data.Length];
+			fdata[0] = (byte)data.Length;
+			fdata[1] = (byte)(data.Length>>8);
+			fdata[2] = (byte)(data.Length>>16);
+			fdata[3] = (byte)(data.Length>>24);
+			Buffer.BlockCopy(data, 0, fdata, 4, data.Length);
+			
+			SocketAsyncEventArgs dataGram = new SocketAsyncEventArgs();
+			dataGram.SetBuffer(fdata, 0, fdata.Length);
+			mainSocket.SendAsync (dataGram);
+		}
+
+		private void OnReadCallback(object sender, SocketAsyncEventArgs args)
+		{
+			readDone.Set();
+		}
+
+		string readData()
+		{
+			SocketAsyncEventArgs dataGram = new SocketAsyncEventArgs();
+			
+			byte[] buf = new byte[4];
+			dataGram.SetBuffer(buf, 0, buf.Length);
+			dataGram.Completed += OnReadCallback;
+			
+			readDone.Reset();
+			mainSocket.ReceiveAsync(dataGram);
+			readDone.WaitOne();
+			
+			int len = BitConverter.ToInt32(buf, 0);
+			
+			buf = new byte[len];
+			dataGram = new SocketAsyncEventArgs();
+			dataGram.SetBuffer(buf, 0, buf.Length);
+			dataGram.Completed += OnReadCallback;
+			
+			readDone.Reset();
+			mainSocket.ReceiveAsync(dataGram);
+			readDone.WaitOne();
+			
+			return cpp.bytesToString(buf);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace TordeNo
+{
+    enum GameMode
+    {
+			ScoreRush,
+			TimeAttack
+    }
+}

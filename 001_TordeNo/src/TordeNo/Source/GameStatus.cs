@@ -1,0 +1,13 @@
+namespace TordeNo
+{
+    public enum GameStatus
+    {
+        PlayingMode,
+        DyingMode,
+        StartMode,
+        ShowBoostMode,
+        PurchaseDiamondsMode,
+        GameOverMode,
+        HighScoreMode
+    }
+}

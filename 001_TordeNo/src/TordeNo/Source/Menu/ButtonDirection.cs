@@ -1,0 +1,8 @@
+namespace TordeNo.Menu
+{
+    internal enum ButtonDirection
+    {
+        Left,
+        Right
+    }
+}

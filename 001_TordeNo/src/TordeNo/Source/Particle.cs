@@ -1,0 +1,10 @@
+namespace TordeNo
+{
+    internal enum EffectType
+    {
+        ClassicEffect,
+        Debris1,
+        Debris2,
+        Debris3
+    }
+}

@@ -1,0 +1,28 @@
+using TordeNo;
+using Microsoft.Xna.Framework.Input;
+using TordeNo.Gui;
+using TordeNo.Zone;
+using Microsoft.Xna.Framework;
+using TordeNo.BaseComponents;
+using Snippets;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace TordeNo.GameMenu
+{
+	class GameMenuControl
+	{
+		/*
+		 * how long a direction needs to be held in order to be activated
+
+		 */
+		float[] directionHoldTime = new float[4];
+
+		public GameMenuControl()
+		{
+		}
+
+		public void update(float deltaTime)
+		{
+		}
+	}
+}
