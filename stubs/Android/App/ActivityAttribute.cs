@@ -1,0 +1,16 @@
+// Stand-in for Xamarin's [Activity] attribute, read by ActivityHost.
+using System;
+
+namespace Android.App
+{
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class ActivityAttribute : Attribute
+	{
+		public string Label { get; set; }
+		public string Icon { get; set; }
+		public string Theme { get; set; }
+		public bool MainLauncher { get; set; }
+		public bool NoHistory { get; set; }
+		public bool AlwaysRetainTaskState { get; set; }
+	}
+}

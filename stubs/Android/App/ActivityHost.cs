@@ -1,0 +1,126 @@
+// Stand-in for the Android system's part in running the app (the phone itself):
+// it starts the activity marked MainLauncher = true, drives each activity's lifecycle in
+// Android's order, runs StartActivity and RunOnUiThread, and takes the mouse as the touch screen.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Android.Content;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input.Touch;
+
+namespace Android.App
+{
+	public static class ActivityHost
+	{
+		static readonly Queue<Intent> pendingStarts = new Queue<Intent>();
+		static readonly Queue<Action> uiActions = new Queue<Action>();
+		static readonly List<Activity> running = new List<Activity>();
+
+		//! The program's start: creates the MainLauncher activity and runs until the last activity ends.
+		public static void start(Assembly program)
+		{
+			Type launcher = program.GetTypes().FirstOrDefault(t =>
+				typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+			if(launcher == null)
+				throw new InvalidOperationException("No activity has MainLauncher = true");
+
+			startActivity(new Intent(null, launcher));
+			runPendingStarts();
+			while(running.Count > 0)
+				finish(running[running.Count - 1]);
+		}
+
+		internal static void startActivity(Intent intent)
+		{
+			lock(pendingStarts)
+				pendingStarts.Enqueue(intent);
+		}
+
+		internal static void runOnUiThread(Action action)
+		{
+			lock(uiActions)
+				uiActions.Enqueue(action);
+		}
+
+		//! Creates and resumes each activity asked for, pausing the one in front.
+		static void runPendingStarts()
+		{
+			while(true)
+			{
+				Intent intent;
+				lock(pendingStarts)
+				{
+					if(pendingStarts.Count == 0)
+						return;
+					intent = pendingStarts.Dequeue();
+				}
+
+				Activity previous = running.LastOrDefault();
+				previous?.pause();
+
+				Activity activity = (Activity)Activator.CreateInstance(intent.Component);
+				activity.Intent = intent;
+				running.Add(activity);
+				activity.create();
+				if(!activity.IsFinishing)
+					activity.resume();
+
+				if(previous != null && previous.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true)
+					finish(previous);
+			}
+		}
+
+		static void finish(Activity activity)
+		{
+			activity.pause();
+			activity.stop();
+			activity.destroy();
+			running.Remove(activity);
+		}
+
+		//! Called when an activity shows its views: the game that it runs gets the host's frame hook.
+		internal static void attachGame(Activity activity)
+		{
+			Game game = typeof(Game).GetProperty("Instance", BindingFlags.Static | BindingFlags.NonPublic)?.GetValue(null) as Game;
+			if(game == null || game.Components.OfType<HostComponent>().Any())
+				return;
+			game.Components.Add(new HostComponent(game, activity));
+		}
+
+		//! Runs inside the game loop: the activity is started and resumed before the first frame,
+		//! and each frame runs what was posted to the UI thread and the activities started meanwhile.
+		class HostComponent : GameComponent
+		{
+			readonly Activity activity;
+
+			public HostComponent(Game game, Activity activity) : base(game)
+			{
+				this.activity = activity;
+			}
+
+			public override void Initialize()
+			{
+				TouchPanel.EnableMouseTouchPoint = true;
+				activity.resume();
+				base.Initialize();
+			}
+
+			public override void Update(GameTime gameTime)
+			{
+				while(true)
+				{
+					Action action;
+					lock(uiActions)
+					{
+						if(uiActions.Count == 0)
+							break;
+						action = uiActions.Dequeue();
+					}
+					action();
+				}
+				runPendingStarts();
+			}
+		}
+	}
+}

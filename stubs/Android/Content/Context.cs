@@ -1,0 +1,7 @@
+// Stand-in for Android's Context.
+namespace Android.Content
+{
+	public class Context
+	{
+	}
+}
