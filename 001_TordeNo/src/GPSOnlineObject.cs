@@ -18,6 +18,7 @@ using Android.Widget;
 using Snippets;
 using System.Diagnostics;
 using System.IO;
+using Activity = Android.App.Activity;
 
 namespace TordeNo
 {

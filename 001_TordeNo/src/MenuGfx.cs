@@ -56,6 +56,7 @@ namespace TordeNo
         public static Rectangle pickItemsBtn;
         public static Rectangle walkBackBtn;
         public static Rectangle shootBtn;
+        public static Rectangle androidGooglePlayServices, androidLeaderboards, androidAchievements, share;
 
         //-------------
         public static void initialize(string fn)
@@ -127,7 +128,16 @@ namespace TordeNo
             pickItemsBtn = texturePack.getSpriteRectangleByName("pickItemsButton.png");
             walkBackBtn = texturePack.getSpriteRectangleByName("walkBackButton.png");
             shootBtn = texturePack.getSpriteRectangleByName("shootButton.png");
+            androidGooglePlayServices = texturePack.getSpriteRectangleByName("androidGooglePlayServices.png");
+            androidLeaderboards = texturePack.getSpriteRectangleByName("androidLeaderboards.png");
+            androidAchievements = texturePack.getSpriteRectangleByName("androidAchievements.png");
+            share = texturePack.getSpriteRectangleByName("share.png");
 
+        }
+
+        public static void renderGeneric(SpriteBatch batch, Rectangle src, float x, float y, float scale)
+        {
+            batch.Draw(g.img.menuTexture, new Vector2(x, y), src, Color.White, 0, Vector2.Zero, scale, SpriteEffects.None, 0);
         }
 
         public static void drawEarthIcon(int x, int y)

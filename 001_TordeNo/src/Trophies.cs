@@ -125,7 +125,7 @@ namespace TordeNo
             trophies.Add(new Trophy(TrophyType.Convert50Cash, true));
         }
 
-        static public void updateKills(TrophyType type, int delta, bool forceServerUpdate)
+        static public void updateKills(TrophyType type, int delta, bool forceServerUpdate = false)
         {
             switch (type)
             {
@@ -148,7 +148,7 @@ namespace TordeNo
             }
         }
 
-        static public void updatePicks(TrophyType tt, int delta, bool forceServerUpdate)
+        static public void updatePicks(TrophyType tt, int delta, bool forceServerUpdate = false)
         {
             switch (tt)
             {

@@ -58,7 +58,7 @@ namespace TordeNo
 
 		//----------------------------
 
-		protected override void OnExiting(object sender, EventArgs args)
+		protected override void OnExiting(object sender, ExitingEventArgs args)
 		{
 			OnDeactivated(sender, args);
 			Music.stopSong();

@@ -527,7 +527,7 @@ namespace TordeNo
 
             g.progress.computeGameScore( out gameScore, out totalScore );
 
-            LeaderboardManager.submitScore(LeaderboardType.GlobalScore, (long)gameScore);
+            LeaderboardManager.submitScore((int)LeaderboardType.GlobalScore, (long)gameScore);
 
             if( g.partida.nCity == -1 )
             {

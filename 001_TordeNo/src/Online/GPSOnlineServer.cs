@@ -246,7 +246,7 @@ namespace TordeNo
         {
             // Leave room.
 
-            if (g.online.onlineGame && !showingWaitingRoom && g.status == FSMStatus.FSM_GAME)
+            if (g.online.onlineGame && !showingWaitingRoom && g.status == FSMStatus.FSM_PLAYING)
             {
                 g.online.server?.leaveCurrentRoom();
                 Deactivated?.Invoke();

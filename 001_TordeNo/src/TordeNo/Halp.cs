@@ -11,7 +11,7 @@ namespace TordeNo
         {
             if (pcfg.railModeVersion)
             {
-                if (g.partida.ingameMenu == Partida.IngameMenu.None)
+                if (g.partida.ingameMenu == IngameMenuType.None)
                 {
                     drawHUDRailMode();
                 }
@@ -24,7 +24,7 @@ namespace TordeNo
             {
                 GTools.drawActionButton(64);
             }
-            else if (g.partida.ingameMenu == Partida.IngameMenu.None && !Tutorial.levelRequiresTutorial()) 
+            else if (g.partida.ingameMenu == IngameMenuType.None && !Tutorial.levelRequiresTutorial()) 
             {
                 WeaponManager.drawChangeWeaponIngameMenu();
             }
@@ -34,7 +34,7 @@ namespace TordeNo
             GTools.drawFireButton(64);
             GTools.drawMovementVPad(64);
 
-            if (g.partida.ingameMenu == Partida.IngameMenu.None && g.partida.nCity == 0 && g.partida.nLevel < 4)
+            if (g.partida.ingameMenu == IngameMenuType.None && g.partida.nCity == 0 && g.partida.nLevel < 4)
             {
                 Tutorial.showHelpOnLowAmmoOrHP();
             }

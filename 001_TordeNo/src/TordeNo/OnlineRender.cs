@@ -50,7 +50,7 @@ namespace TordeNo
             g.ingameFont.print(g.guiSpriteBatch, 730, 86, "SCORE", PrintFlags.Centered);
             g.ingameBigFont.print(g.guiSpriteBatch, 730, 110 , sb, PrintFlags.Right | PrintFlags.Uppercase);
 
-            if (g.partida.ingameMenu == Partida.IngameMenu.None)
+            if (g.partida.ingameMenu == IngameMenuType.None)
             {
                 renderPlayers();
             }

@@ -35,7 +35,7 @@ namespace TordeNo
 			if (g.player == null)
 				return 0.5f;
 				
-			if (g.partida.ingameMenu != IngameMenu.None)
+			if (g.partida.ingameMenu != IngameMenuType.None)
 				return height;
 				
 			float targetSway = 0;

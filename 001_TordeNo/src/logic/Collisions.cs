@@ -132,7 +132,7 @@ namespace TordeNo
 						if (ge2 is HostageEnemy && !(ge is HostageEnemy))
 							ge.setStatusTargetGameObject (ge2);
 						{
-							if (ge2.getStatus () == GenericEnemy.Status.Idle && ge.getTargetGameObject () == g.player &&
+							if (ge2.getStatus () == EnemyStatus.Waiting && ge.getTargetGameObject () == g.player &&
 								NavigationSearchBreadthFirst.getDistanceBetweenEntities (ge, g.player) < 15)
 							{
 								ge2.setStatusTargetGameObject(g.player);

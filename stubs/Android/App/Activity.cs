@@ -22,14 +22,15 @@ namespace Android.App
 		protected virtual void OnSaveInstanceState(Bundle outState) {}
 		protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) {}
 
-		public void StartActivity(Type type)
-		{
-			StartActivity(new Intent(this, type));
-		}
+		public Window Window { get; } = new Window();
+		public IWindowManager WindowManager { get; } = new WindowManagerImpl();
 
-		public void StartActivity(Intent intent)
+		//! No activity here answers an intent without a component: it ends at once, cancelled.
+		public void StartActivityForResult(Intent intent, int requestCode)
 		{
-			ActivityHost.startActivity(intent);
+			StartActivity(intent);
+			if(intent.Component == null)
+				RunOnUiThread(() => OnActivityResult(requestCode, Result.Canceled, null));
 		}
 
 		public void RunOnUiThread(Action action)

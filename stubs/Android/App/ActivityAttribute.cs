@@ -1,5 +1,6 @@
 // Stand-in for Xamarin's [Activity] attribute, read by ActivityHost.
 using System;
+using Android.Content.PM;
 
 namespace Android.App
 {
@@ -12,5 +13,8 @@ namespace Android.App
 		public bool MainLauncher { get; set; }
 		public bool NoHistory { get; set; }
 		public bool AlwaysRetainTaskState { get; set; }
+		public ScreenOrientation ScreenOrientation { get; set; }
+		public ConfigChanges ConfigurationChanges { get; set; }
+		public LaunchMode LaunchMode { get; set; }
 	}
 }

@@ -16,10 +16,18 @@ namespace Android.App
 		static readonly Queue<Intent> pendingStarts = new Queue<Intent>();
 		static readonly Queue<Action> uiActions = new Queue<Action>();
 		static readonly List<Activity> running = new List<Activity>();
+		static Assembly programAssembly;
+
+		//! Intents without a component (browser, store): recorded, nothing is started.
+		public static readonly List<Intent> externalIntents = new List<Intent>();
+
+		internal static Assembly program => programAssembly ?? Assembly.GetEntryAssembly();
 
 		//! The program's start: creates the MainLauncher activity and runs until the last activity ends.
 		public static void start(Assembly program)
 		{
+			Stubs.GameServer.startIfLocal();
+			programAssembly = program;
 			Type launcher = program.GetTypes().FirstOrDefault(t =>
 				typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
 			if(launcher == null)
@@ -33,6 +41,12 @@ namespace Android.App
 
 		internal static void startActivity(Intent intent)
 		{
+			if(intent.Component == null)
+			{
+				lock(externalIntents)
+					externalIntents.Add(intent);
+				return;
+			}
 			lock(pendingStarts)
 				pendingStarts.Enqueue(intent);
 		}
@@ -82,10 +96,15 @@ namespace Android.App
 		//! Called when an activity shows its views: the game that it runs gets the host's frame hook.
 		internal static void attachGame(Activity activity)
 		{
-			Game game = typeof(Game).GetProperty("Instance", BindingFlags.Static | BindingFlags.NonPublic)?.GetValue(null) as Game;
+			Game game = runningGame();
 			if(game == null || game.Components.OfType<HostComponent>().Any())
 				return;
 			game.Components.Add(new HostComponent(game, activity));
+		}
+
+		internal static Game runningGame()
+		{
+			return typeof(Game).GetProperty("Instance", BindingFlags.Static | BindingFlags.NonPublic)?.GetValue(null) as Game;
 		}
 
 		//! Runs inside the game loop: the activity is started and resumed before the first frame,

@@ -1,4 +1,4 @@
-// Stand-in for Android's Intent: the activity to start (Component) and its extras.
+// Stand-in for Android's Intent: the activity or receiver to run (Component), or an action and data, and its extras.
 using System;
 using System.Collections.Generic;
 using Android.OS;
@@ -7,7 +7,11 @@ namespace Android.Content
 {
 	public class Intent
 	{
+		public const string ActionView = "android.intent.action.VIEW";
+
 		public Type Component { get; private set; }
+		public string Action { get; private set; }
+		public Android.Net.Uri Data { get; private set; }
 		public Bundle Extras { get; } = new Bundle();
 
 		public Intent()
@@ -17,6 +21,18 @@ namespace Android.Content
 		public Intent(Context context, Type type)
 		{
 			Component = type;
+		}
+
+		public Intent(string action, Android.Net.Uri uri = null)
+		{
+			Action = action;
+			Data = uri;
+		}
+
+		public Intent SetData(Android.Net.Uri uri)
+		{
+			Data = uri;
+			return this;
 		}
 
 		public Intent PutExtra(string name, int value)
@@ -39,6 +55,11 @@ namespace Android.Content
 		public string GetStringExtra(string name)
 		{
 			return Extras.GetString(name);
+		}
+
+		public IList<string> GetStringArrayListExtra(string name)
+		{
+			return Extras.GetStringArrayList(name);
 		}
 	}
 }

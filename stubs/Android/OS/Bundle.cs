@@ -26,5 +26,15 @@ namespace Android.OS
 		{
 			return values.TryGetValue(key, out object v) ? v as string : null;
 		}
+
+		public IList<string> GetStringArrayList(string key)
+		{
+			return values.TryGetValue(key, out object v) ? v as IList<string> : null;
+		}
+
+		public object GetParcelable(string key)
+		{
+			return values.TryGetValue(key, out object v) ? v : null;
+		}
 	}
 }

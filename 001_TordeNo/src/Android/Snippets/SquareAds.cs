@@ -57,7 +57,7 @@ namespace Snippets
 
         private async void downloadData()
         {
-            byte[] data = await DownloadHelper.GET(string.Format("http://online.example/ads/squad/v1/{0}.kml", store));
+            byte[] data = await DownloadHelper.GET(string.Format(TordeNo.Networking.NetThread.serverAddress + "ads/squad/v1/{0}.kml", store));
 
             if (data == null)
                 return;
@@ -124,7 +124,7 @@ namespace Snippets
 
         private async void downloadImage(SquareAdData sad)
         {
-            byte[] data = await DownloadHelper.GET(string.Format("http://online.example/ads/squad/img/{0}", sad.file));
+            byte[] data = await DownloadHelper.GET(string.Format(TordeNo.Networking.NetThread.serverAddress + "ads/squad/img/{0}", sad.file));
                 
             if (data != null)
             {
@@ -190,7 +190,7 @@ namespace Snippets
                 {
                     // GameA = clicked ad from this game
                     // GameB = shown to this game
-                    string url = string.Format("http://online.example/logs/sqad.php?s={0}&d={1}&m={2}&p={3}",
+                    string url = string.Format(TordeNo.Networking.NetThread.serverAddress + "logs/sqad.php?s={0}&d={1}&m={2}&p={3}",
                         currentGameID, ad.gameId, medium,  (int)PlatformInfo.getPlatform());
 
                     ISafeHttpNotify http = ServiceManager.GetService<ISafeHttpNotify>(false);

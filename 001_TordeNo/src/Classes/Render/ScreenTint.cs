@@ -37,7 +37,7 @@ namespace TordeNo
 				else
 					g.partida.redScreenTint -= kgt.secondsThisFrame*256;
 			}
-			else if (g.partida.ingameMenu != TordeNo.GameDataSharedBySinglePlayerClass.menuIngameMode.noMenu)
+			else if (g.partida.ingameMenu != IngameMenuType.None)
 			{
 				col = new Color(8,0,96,192);
 			}

@@ -334,8 +334,8 @@ namespace TordeNo
             if (g.player.hp <= 0)
                 return;
 
-            MenuIds currmenu = g.partida.ingameMenu;
-            if (currmenu != MenuIds.None)
+            IngameMenuType currmenu = g.partida.ingameMenu;
+            if (currmenu != IngameMenuType.None)
                 return;
 
             Microsoft.Xna.Framework.Vector2 pos = g.player.position + g.player.direction * (g.player.radii + 0.2f);
@@ -539,7 +539,7 @@ namespace TordeNo
             if (currentPos.path.nodeList.Length <= (currentPos.pathNode + 1))
             {
                 RailNode cn = getCurrentNode();
-                if (cn.stopOrGo == (int)RailNodeType.NewPath)
+                if (cn.stopOrGo == (int)StopOrGo.LinkToPath)
                 {
                     RailPath rp = getPathByName(cn.text);
                     if (rp != null)
@@ -674,7 +674,7 @@ namespace TordeNo
             {
                 RailNode cn = getCurrentNode();
                 g.log("xyz32 " + cn.stopOrGo);
-                if (cn.stopOrGo == (int)RailNodeType.NewPath)
+                if (cn.stopOrGo == (int)StopOrGo.LinkToPath)
                 {
                     g.log("Aqui1");
                     RailNode nextNode = getNextNode();
@@ -705,12 +705,12 @@ namespace TordeNo
 
         private static void checkNewNodeActions(RailNode newNode)
         {
-            if (newNode.stopOrGo == (int)RailNodeType.Stop)
+            if (newNode.stopOrGo == (int)StopOrGo.Stop)
             {
                 railSpeed = 0;
             }
 
-            if (newNode.stopOrGo == (int)RailNodeType.StopIfEnemiesNearby)
+            if (newNode.stopOrGo == (int)StopOrGo.StopIfEnemies)
             {
                 if (g.game.thereAreEnemiesNearby())
                 {
@@ -718,12 +718,12 @@ namespace TordeNo
                 }
             }
 
-            if (newNode.stopOrGo == (int)RailNodeType.TotalStop)
+            if (newNode.stopOrGo == (int)StopOrGo.StopAlwaysNoContinueIfEnemies)
             {
                 railSpeed = 0;
             }
 
-            if (newNode.stopOrGo == (int)RailNodeType.StopAndEnableSwitch)
+            if (newNode.stopOrGo == (int)StopOrGo.WaitSwitch)
             {
                 autoMode = AutoControlMode.EnableSwitch;
                 autoModeStep = 0;
@@ -843,7 +843,7 @@ namespace TordeNo
             RailNode cn = getCurrentNode();
             if (currentPos.nodePercentage == 0)
             {
-                if (cn.stopOrGo == (int)RailNodeType.StopIfEnemiesNearby || cn.stopOrGo == (int)RailNodeType.TotalStop)
+                if (cn.stopOrGo == (int)StopOrGo.StopIfEnemies || cn.stopOrGo == (int)StopOrGo.StopAlwaysNoContinueIfEnemies)
                 {
                     if (g.game.thereAreEnemiesNearby())
                     {

@@ -63,7 +63,7 @@ namespace TordeNo
 			damage *= damageAdjustment[g.partida.dificultat];
 
 
-			if ((g.progress.getLevelFlags(g.partida.dificultat, g.partida.nCity, g.partida.nLevel) & LevelStatusFlags.Strategy1) > 0)
+			if ((g.progress.getLevelFlags(g.partida.dificultat, g.partida.nCity, g.partida.nLevel) & (int)LevelFlags.HalfDamagePurchased) > 0)
 				damage *= 0.5f;
 
 			float frealdamage = this.genericReceiveDamage(damage);

@@ -6,5 +6,6 @@ namespace Snippets
 	{
 		Texture2D safeLoadTexture2D(string path, string fn);
 		Texture2D safeLoadTexture2D(string fn);
+		Texture2D safeLoadFromStream(System.IO.MemoryStream ms);
 	}
 }

@@ -120,7 +120,7 @@ namespace TordeNo
         }
 
 
-        protected override void OnExiting(Object sender, EventArgs args)
+        protected override void OnExiting(Object sender, ExitingEventArgs args)
         {
             g.mainFSM.OnExiting();
 

@@ -4,7 +4,7 @@ using Snippets;
 using Snippets.GenericMenu3;
 
 namespace TordeNo.Menu {
-	class MenuBonus : GenericMenu {
+	class MenuBonus : Snippets.GenericMenu3.GenericMenu {
 
 		enum MenuStatus {
 			Showing,

@@ -14,7 +14,7 @@ using Snippets.GenericMenu3;
 
 namespace TordeNo.Menu
 {
-	class MenuDificultat : GenericMenu
+	class MenuDificultat : Snippets.GenericMenu3.GenericMenu
 	{
 		public override void Initialize()
 		{

@@ -4,7 +4,7 @@ using Snippets;
 using Snippets.GenericMenu3;
 
 namespace TordeNo.Menu {
-	class MenuGooglePlay : GenericMenu {
+	class MenuGooglePlay : Snippets.GenericMenu3.GenericMenu {
 		
 		ButtonWithLeadingImageWidget onlinePlay;
 		ButtonWithLeadingImageWidget googleSign;
@@ -22,27 +22,27 @@ namespace TordeNo.Menu {
 			var pos0 = 240;
 			
 			var txt = getAndroidSignInText();
-			googleSign = new ButtonWithLeadingImageWidget(Gfx.androidGooglePlayServices, 
+			googleSign = new ButtonWithLeadingImageWidget(MenuGfx.androidGooglePlayServices, 
 				txt, "gpSign", 
 				new Vector2(pos0, posy + deltaY * pos), offsetMovement * pos);
 			widgetList.Add(googleSign);
 			pos++;
 			
 			
-			btn = onlinePlay = new ButtonWithLeadingImageWidget(Gfx.androidGooglePlayServices, 
+			btn = onlinePlay = new ButtonWithLeadingImageWidget(MenuGfx.androidGooglePlayServices, 
 				"Play Online", "online", 
 				new Vector2(pos0, posy + deltaY * pos), offsetMovement * pos);
 			widgetList.Add(btn);
 			pos++;
 
 			
-			var btn2 = new ButtonWithLeadingImageWidget(Gfx.androidLeaderboards, 
+			var btn2 = new ButtonWithLeadingImageWidget(MenuGfx.androidLeaderboards, 
 				"Learderboards", "leaderboards", 
 				new Vector2(pos0, posy + deltaY * pos), offsetMovement * pos);
 			widgetList.Add(btn2);
 			pos++;
 			
-			btn2 = new ButtonWithLeadingImageWidget(Gfx.androidAchievements, 
+			btn2 = new ButtonWithLeadingImageWidget(MenuGfx.androidAchievements, 
 				"Achievements", "achi", 
 				new Vector2(pos0, posy + deltaY * pos), offsetMovement * pos);
 			widgetList.Add(btn2);

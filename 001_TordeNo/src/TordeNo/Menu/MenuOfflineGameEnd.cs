@@ -8,7 +8,7 @@ using Snippets;
 using Snippets.GenericMenu3;
 
 namespace TordeNo.Menu {
-	class MenuOnlineGameEnd : GenericMenu {
+	class MenuOnlineGameEnd : Snippets.GenericMenu3.GenericMenu {
 
 		float timeSinceStart;
 		WnbButtonWidget posBtn;

@@ -7,7 +7,7 @@ using Android.Gms.Games.MultiPlayer;
 using Android.Gms.Games.MultiPlayer.RealTime;
 
 namespace TordeNo.Menu {
-	class MenuOnline : GenericMenu {
+	class MenuOnline : Snippets.GenericMenu3.GenericMenu {
 		
 		string errorMessage;
 		bool waitingForStart;
@@ -29,7 +29,7 @@ namespace TordeNo.Menu {
 			widgetList.Clear();
 			
 			var pos0 = 240;
-			btn = new ButtonWithLeadingImageWidget(Gfx.androidGooglePlayServices, 
+			btn = new ButtonWithLeadingImageWidget(MenuGfx.androidGooglePlayServices, 
 				"Invite friends", "invite", 
 				new Vector2(pos0, posy + deltaY * pos), offsetMovement * pos);
 			widgetList.Add(btn);

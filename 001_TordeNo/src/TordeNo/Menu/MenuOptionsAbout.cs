@@ -5,7 +5,7 @@ using Snippets.GenericMenu3;
 
 namespace TordeNo.Menu
 {
-	class MenuOptionsAbout : GenericMenu
+	class MenuOptionsAbout : Snippets.GenericMenu3.GenericMenu
 	{
 		int creditClickCount = 0;
 		WnbButtonWidget clearPurchasesBtn;

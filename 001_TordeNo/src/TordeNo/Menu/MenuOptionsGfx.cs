@@ -5,7 +5,7 @@ using Snippets.GenericMenu3;
 
 namespace TordeNo.Menu
 {
-	class MenuOptionsGfx : GenericMenu
+	class MenuOptionsGfx : Snippets.GenericMenu3.GenericMenu
 	{
 		WnbButtonWidget sfxBtn;
 		WnbButtonWidget musicBtn;

@@ -14,7 +14,7 @@ using Snippets.GenericMenu3;
 
 namespace TordeNo.Menu
 {
-	class MenuOptionsSound : GenericMenu
+	class MenuOptionsSound : Snippets.GenericMenu3.GenericMenu
 	{
 		WnbButtonWidget sfxBtn;
 		WnbButtonWidget musicBtn;

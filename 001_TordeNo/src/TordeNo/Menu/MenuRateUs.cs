@@ -13,7 +13,7 @@ using Snippets.GenericMenu3;
 
 namespace TordeNo.Menu
 {
-	class MenuRateUs : GenericMenu
+	class MenuRateUs : Snippets.GenericMenu3.GenericMenu
 	{
 		public override void Initialize()
 		{

@@ -14,7 +14,7 @@ using Snippets.GenericMenu3;
 
 namespace TordeNo.Menu
 {
-	class MenuScoreRushFinish : GenericMenu
+	class MenuScoreRushFinish : Snippets.GenericMenu3.GenericMenu
 	{
 		private ButtonWithLeadingImageWidget googleSign;
 		private ButtonWithLeadingImageWidget googleLeaderboards;
@@ -25,7 +25,7 @@ namespace TordeNo.Menu
 
 		private void addLeaderboardsButton()
 		{
-			googleLeaderboards = new ButtonWithLeadingImageWidget(Gfx.androidLeaderboards, "Learderboards", "leaderboards",
+			googleLeaderboards = new ButtonWithLeadingImageWidget(MenuGfx.androidLeaderboards, "Learderboards", "leaderboards",
 			                                                      new Vector2(g.guiWidth/2, 350), 0);
 			widgetList.Add(googleLeaderboards);
 		}
@@ -83,7 +83,7 @@ namespace TordeNo.Menu
 			int posX = 240;
 
 			ButtonWithLeadingImageWidget shareWidget;
-			shareWidget = new ButtonWithLeadingImageWidget(Gfx.share, "Share", "share", new Vector2(posX, posButtonY-50), elementDelay*numVisible);
+			shareWidget = new ButtonWithLeadingImageWidget(MenuGfx.share, "Share", "share", new Vector2(posX, posButtonY-50), elementDelay*numVisible);
 			shareWidget.iconOffset = new Vector2(0, -5);
 			widgetList.Add(shareWidget);
 			numVisible++;
@@ -101,7 +101,7 @@ namespace TordeNo.Menu
 			numVisible++;
 			if (!TordeNo.g.gamesServices.IsSignedIn())
 			{
-				googleSign = new ButtonWithLeadingImageWidget(Gfx.androidGooglePlayServices, "Sign in", "gpSign", new Vector2(posX, 350), elementDelay*numVisible);
+				googleSign = new ButtonWithLeadingImageWidget(MenuGfx.androidGooglePlayServices, "Sign in", "gpSign", new Vector2(posX, 350), elementDelay*numVisible);
 				widgetList.Add(googleSign);
 				numVisible++;
 			}

@@ -12,7 +12,7 @@ using Snippets.GenericMenu3;
 
 namespace TordeNo.Menu
 {
-	class MenuSelectGameType : GenericMenu
+	class MenuSelectGameType : Snippets.GenericMenu3.GenericMenu
 	{
 		public override void Initialize()
 		{

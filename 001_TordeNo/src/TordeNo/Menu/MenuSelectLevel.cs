@@ -14,7 +14,7 @@ using Snippets.GenericMenu3;
 
 namespace TordeNo.Menu
 {
-	class MenuSelectLevel : GenericMenu
+	class MenuSelectLevel : Snippets.GenericMenu3.GenericMenu
 	{
 		List<LevelButtonWidget> levelWidgetList = new List<LevelButtonWidget>();
 		int firstLevel;

@@ -13,7 +13,7 @@ using Snippets.GenericMenu3;
 
 namespace TordeNo.Menu
 {
-	class MenuSelectLevelTimeAttack : GenericMenu
+	class MenuSelectLevelTimeAttack : Snippets.GenericMenu3.GenericMenu
 	{
 		int firstLevel;
 		public MenuSelectLevelTimeAttack(int firstLevel)

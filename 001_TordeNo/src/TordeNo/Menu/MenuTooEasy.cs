@@ -13,7 +13,7 @@ using Snippets.GenericMenu3;
 
 namespace TordeNo.Menu
 {
-	class MenuTooEasy : GenericMenu
+	class MenuTooEasy : Snippets.GenericMenu3.GenericMenu
 	{
 		public override void Initialize()
 		{
@@ -64,7 +64,7 @@ namespace TordeNo.Menu
 			g.partida.lives++;
 
 			g.game.initLevel(g.partida.level, false);
-			g.status = FSMStatus.FSM_GAME;
+			g.status = FSMStatus.FSM_PLAYING;
 
 		}
 

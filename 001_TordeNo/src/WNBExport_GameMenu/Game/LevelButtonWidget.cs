@@ -147,7 +147,7 @@ namespace TordeNo.Menu
 			}
 		}
 
-		public override void Update(GenericMenu owner, float deltaTime)
+		public override void Update(Snippets.GenericMenu3.GenericMenu owner, float deltaTime)
 		{
 			base.Update(owner, deltaTime);
 			switch (status) {

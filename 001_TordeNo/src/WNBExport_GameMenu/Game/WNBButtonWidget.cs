@@ -120,7 +120,7 @@ namespace TordeNo.Menu
 			font.withMaxWidth(size.X - 40).print(batch, x + size.X / 2, y + 16, text, flags | alignment);
 		}
 
-		public override void Update(GenericMenu owner, float deltaTime)
+		public override void Update(Snippets.GenericMenu3.GenericMenu owner, float deltaTime)
 		{
 			base.Update(owner, deltaTime);
 

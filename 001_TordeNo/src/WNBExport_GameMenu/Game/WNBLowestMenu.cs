@@ -7,15 +7,15 @@ using TordeNo.Gui;
 
 namespace Snippets.GenericMenu3
 {
-	abstract class GenericMenu
+	abstract class GenericMenu : Snippets.GenericMenu
 	{
 		protected GenericMenuStatus status;
 		protected float statusTime;
 
 		protected System.Collections.Generic.List<Widget> widgetList = new System.Collections.Generic.List<Widget>();
-		public abstract void Initialize();
-		public abstract void Draw(TordeNoTime gameTime);
-		public virtual void OnActivated(bool activatedWithBackButton)
+		public abstract override void Initialize();
+		public abstract override void Draw(TordeNoTime gameTime);
+		public override void OnActivated(bool activatedWithBackButton)
 		{
 			TordeNo.TrackerManager.update(true);
 			status = GenericMenuStatus.Starting;
@@ -25,7 +25,7 @@ namespace Snippets.GenericMenu3
 			}
 		}
 
-		public virtual void OnDeactivated(bool activatedWithBackButton)
+		public override void OnDeactivated(bool activatedWithBackButton)
 		{
 			status = GenericMenuStatus.Hiding;
 
@@ -37,6 +37,11 @@ namespace Snippets.GenericMenu3
 		public GenericMenuStatus getStatus()
 		{
 			return status;
+		}
+
+		public override void Update(TordeNoTime gameTime)
+		{
+			Update(gameTime.secondsThisFrame);
 		}
 
 		public virtual void Update(float deltaTime)

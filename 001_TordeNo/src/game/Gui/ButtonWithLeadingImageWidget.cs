@@ -18,7 +18,7 @@ namespace TordeNo.Menu
 		protected override void printButtonText(SpriteBatch batch, float x, float y)
 		{
 			PrintFlags flags = PrintFlags.SourceRectangle | PrintFlags.UseNewlines;
-			Gfx.renderGeneric(batch, imgRect, x + 20 + iconOffset.X, y + 14 + iconOffset.Y, 0.75f);
+			MenuGfx.renderGeneric(batch, imgRect, x + 20 + iconOffset.X, y + 14 + iconOffset.Y, 0.75f);
 			font.setDefaultColor(textColor);
 			font.withMaxWidth(size.X - 90).print(batch, x + 72, y + 16, text, flags);
 		}

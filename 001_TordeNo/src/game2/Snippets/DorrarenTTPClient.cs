@@ -147,7 +147,7 @@ namespace Snippets
 				sendArg2.SetBuffer(dataToSendToWebServer, 0, dataToSendToWebServer.Length);
 				sendArg2.Completed += sendCompletedCallback;
 				sendDone.Reset();
-				socket.SendAsync(sendArg2);
+				if (!socket.SendAsync(sendArg2)) sendCompletedCallback(socket, sendArg2);
 				sendDone.WaitOne();
 			
 				MemoryStream ms = new MemoryStream();
@@ -160,7 +160,7 @@ namespace Snippets
 					
 					long oldLength = ms.Length;
 					recvDone.Reset();
-					socket.ReceiveAsync(recvArg2);
+					if (!socket.ReceiveAsync(recvArg2)) receiveCompletedCallback(socket, recvArg2);
 					recvDone.WaitOne();
 					
 					if (ms.Length == oldLength)
@@ -268,7 +268,7 @@ namespace Snippets
 				conn.Completed += connectCallback;
 
 				requestDone.Reset();
-				mainSocket.ConnectAsync(conn);
+				if (!mainSocket.ConnectAsync(conn)) connectCallback(mainSocket, conn);
 				requestDone.WaitOne();
 				
 				if (receivedData == null)

@@ -26,7 +26,7 @@ namespace TordeNo
 
         private void OnDeactivated()
         {
-            if (g.status == FSMStatus.FSM_GAME)
+            if (g.status == FSMStatus.FSM_PLAYING)
             {
                 g.mainFSM.initMainMenu(true);
                 stopGame();

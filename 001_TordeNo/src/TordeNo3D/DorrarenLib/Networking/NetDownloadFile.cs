@@ -1,9 +1,7 @@
 using System;
 using System.IO;
 using Snippets;
-#if __ANDROID__
 using System.Net;
-#endif
 
 
 namespace TordeNo.Networking
@@ -30,7 +28,7 @@ namespace TordeNo.Networking
             if (url.StartsWith("http://"))
                 fullURL = url;
             else
-                fullURL = "http://online.gameserver.example/" + url;
+                fullURL = NetThread.serverAddress + url;
 
 
             HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(fullURL);

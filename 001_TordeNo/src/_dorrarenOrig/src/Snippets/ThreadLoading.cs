@@ -45,6 +45,7 @@ namespace TordeNo
             g.menuFont.loadDorrarenFont("fonts/moire");
             g.menuFont.setTextTranslator(g.t);
             g.menuFont.CRsize = 28;
+            g.defaultFont = g.menuFont;
 
             RectangleDrawer.createTexture(g.GraphicsDevice);
         }

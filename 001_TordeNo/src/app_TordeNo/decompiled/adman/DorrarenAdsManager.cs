@@ -179,7 +179,7 @@ namespace Snippets
 
 		private void retrieveDorrarenAdsResponse()
 		{
-			Uri uri = new Uri($"https://ads.example/ads/dorrarenAds/requestAdAndroid.php?aid={appID}&v=0&dsha={userHash}&cnt={advertRetrievedCount++}&co={country}&random={cpp.rand()}");
+			Uri uri = new Uri($"{TordeNo.Networking.NetThread.serverAddress}ads/dorrarenAds/requestAdAndroid.php?aid={appID}&v=0&dsha={userHash}&cnt={advertRetrievedCount++}&co={country}&random={cpp.rand()}");
 			new DorrarenTTPClient().GETAsync(uri.AbsoluteUri, receiveURLData);
 		}
 

@@ -26,7 +26,7 @@ namespace Snippets
 		{
 		}
 
-		public QuadBatchAlpha(GraphicsDevice gd, AlphaTestEffect be, int quadsPerBatch, SamplerState _samplerState = null)
+		public QuadBatchAlpha(GraphicsDevice gd, AlphaTestEffect be, int quadsPerBatch = 256, SamplerState _samplerState = null)
 		{
 			initialize(be, quadsPerBatch);
 

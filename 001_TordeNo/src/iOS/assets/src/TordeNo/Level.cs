@@ -304,7 +304,7 @@ namespace TordeNo
 
 			if(tree==null)
 			{
-				pathList=new_pathList.ToArray();
+				this.pathList=new_pathList.ToArray();
 				return;
 			}
 			List<KMLTree> pathList=tree.findAll("path");
@@ -780,7 +780,7 @@ namespace TordeNo
 					if(targetCell==null)
 						throw new Exception("Error: switch without cell");
 					targetCell.sticker=Sticker.Switch0Off;
-					targetCell.relatedObject=(GameObject)targetSwitch;
+					targetCell.relatedObject=targetSwitch;
 
 					targetPos=stringToVector2( tree.getString("Switch target","-1;-1") );
 					targetSwitch.setTarget(0,targetPos);
@@ -883,7 +883,7 @@ namespace TordeNo
 					}
 					targetCell.wallIndex=getNearbyWall(targetCell);
 					targetCell.transparentCell=true;
-					targetCell.relatedObject=new FakeWall(FakeWallType.Unlocked);
+					targetCell.relatedObject=new FakeWall(FakeWallType.RevealSecret);
 					nSecrets++;
 					targetCell.secretCell=true;
 				}	break;
@@ -1308,9 +1308,9 @@ namespace TordeNo
 					go.targetedPlayer=tgtPlayer;
 
 					bool stillStatus=false;
-					if(status==(int)GenericEnemy.Status.Idle)
+					if(status==(int)EnemyStatus.Waiting)
 						stillStatus=true;
-					if(status==(int)GenericEnemy.Status.Dead)
+					if(status==(int)EnemyStatus.Dead)
 						stillStatus=true;
 
 

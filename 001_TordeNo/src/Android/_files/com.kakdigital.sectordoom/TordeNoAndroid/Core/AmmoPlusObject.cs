@@ -5,7 +5,7 @@ namespace TordeNo
 {
     class AmmoPlusObject : GameObject, IPickable
     {
-        public int[] ammoPlusWeapon = new int[4];
+        public int[] ammoPlusWeapon = new int[6];
         public WeaponType addWeaponToInventory = WeaponType.None;
         
         public bool pick(IngameLiveThing picker)
@@ -16,9 +16,9 @@ namespace TordeNo
             if ((g.progress.getLevelFlags(g.partida.dificultat, g.partida.nCity, g.partida.nLevel) & 4) != 0)
                 ammoMultiplier = 2;
             
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < 6; i++)
             {
-                AmmoType at = (AmmoType)i;
+                AmmoType at = WeaponManager.getAmmoType((WeaponType)i);
                 if (ammoPlusWeapon[i] != 0)
                 {
                     if(g.player.getRemainingBullets(at) < g.player.getMaxBullets(at))

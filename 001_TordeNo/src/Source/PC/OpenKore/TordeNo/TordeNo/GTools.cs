@@ -283,7 +283,7 @@ namespace TordeNo
       if (g.partida.nCity == -1 && alpha != 255) alpha = 255;
       
       if (g.cfg.showControls == 2) return;
-      if (g.partida.ingameMenu != IngameMenu.NONE) return;
+      if (g.partida.ingameMenu != IngameMenuType.None) return;
       
       Color col = new Color(255, 255, 255, alpha);
       if (g.cfg.showControls == 0) col = new Color(255, 255, 255, 255);
@@ -309,7 +309,7 @@ namespace TordeNo
       if (g.partida.nCity == -1 && alpha != 255) return;
       
       if (g.cfg.showControls == 2) return;
-      if (g.partida.ingameMenu != IngameMenu.NONE) return;
+      if (g.partida.ingameMenu != IngameMenuType.None) return;
       
       
       int iftex = 100;

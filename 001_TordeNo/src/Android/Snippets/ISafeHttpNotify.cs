@@ -1,0 +1,7 @@
+namespace Snippets
+{
+	public interface ISafeHttpNotify
+	{
+		void safeHttpNotify(string url);
+	}
+}

@@ -1,0 +1,10 @@
+namespace TordeNo
+{
+	public enum Direction4Ways
+	{
+		Up,
+		Down,
+		Left,
+		Right
+	}
+}

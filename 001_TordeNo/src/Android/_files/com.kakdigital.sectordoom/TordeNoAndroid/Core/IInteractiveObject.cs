@@ -1,0 +1,7 @@
+namespace TordeNo
+{
+	public interface IInteractiveObject
+	{
+		void objectAction(Cell sender);
+	}
+}

@@ -1,0 +1,7 @@
+namespace TordeNo
+{
+	public interface IPickable
+	{
+		bool pick(IngameLiveThing picker);
+	}
+}

@@ -1,0 +1,7 @@
+namespace Snippets.GamePads
+{
+	public enum DesiredPad
+	{
+		Emulating
+	}
+}

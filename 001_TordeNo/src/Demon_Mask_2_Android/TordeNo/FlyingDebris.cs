@@ -1,0 +1,14 @@
+using Microsoft.Xna.Framework;
+
+namespace TordeNo
+{
+	//! One piece of debris flying off, as FlyingDebrisManager keeps them.
+	internal struct FlyingDebris
+	{
+		public bool used;
+		public Vector2 position;
+		public Vector2 speed;
+		public float alpha;
+		public int dropColor;
+	}
+}

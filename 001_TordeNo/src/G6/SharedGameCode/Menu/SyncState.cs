@@ -1,0 +1,11 @@
+namespace TordeNo.Menu
+{
+	public enum SyncState
+	{
+		UserPending,
+		Failed,
+		Synching,
+		TimeUnknown,
+		TimeFixed
+	}
+}

@@ -1,0 +1,7 @@
+namespace TordeNo
+{
+	public enum LeaderboardType
+	{
+		GlobalScore
+	}
+}

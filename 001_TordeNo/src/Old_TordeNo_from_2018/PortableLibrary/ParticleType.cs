@@ -1,0 +1,12 @@
+namespace TordeNo
+{
+	public enum ParticleType
+	{
+		Smoke1,
+		RedSmoke,
+		GunshotSmoke,
+		Explosion1,
+		Blood,
+		FireFlash
+	}
+}

@@ -1,0 +1,14 @@
+namespace TordeNo
+{
+	public enum TouchType
+	{
+		None,
+		Walk,
+		Turn,
+		Action,
+		Fire,
+		WalkBtn,
+		WalkBackBtn,
+		PickItemsBtn
+	}
+}

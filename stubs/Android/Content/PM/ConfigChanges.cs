@@ -1,0 +1,14 @@
+// Stand-in for Android's ConfigChanges (the [Activity] attribute's ConfigurationChanges).
+using System;
+
+namespace Android.Content.PM
+{
+	[Flags]
+	public enum ConfigChanges
+	{
+		Keyboard = 0x10,
+		KeyboardHidden = 0x20,
+		Orientation = 0x80,
+		ScreenSize = 0x400
+	}
+}

@@ -1,0 +1,107 @@
+// Stand-in for Xamarin.InAppBilling (Google Play in-app billing): answers unpaid. The products asked for are
+// listed, nothing is owned and every purchase ends cancelled by the user; only a test's own call
+// (InAppBillingServiceConnection.testSetPurchased) sets a purchase as owned.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Android.App;
+using Android.Content;
+
+namespace Xamarin.InAppBilling
+{
+	public class Product
+	{
+		public string ProductId { get; set; }
+		public string Title { get; set; }
+		public string Price { get; set; }
+		public string Price_Currency_Code { get; set; }
+	}
+
+	public class Purchase
+	{
+		public string ProductId { get; set; }
+	}
+
+	public class InAppBillingServiceConnection
+	{
+		static readonly List<string> owned = new List<string>();
+
+		//! For tests only: the store reports productId as owned from now on.
+		public static void testSetPurchased(string productId)
+		{
+			lock(owned)
+				owned.Add(productId);
+		}
+
+		public event Action OnConnected;
+		//! The store never drops the connection.
+		public event Action OnDisconnected { add {} remove {} }
+
+		public InAppBillingHandler BillingHandler { get; private set; }
+
+		public InAppBillingServiceConnection(Activity activity, string publicKey)
+		{
+		}
+
+		public void Connect()
+		{
+			BillingHandler = new InAppBillingHandler(owned);
+			OnConnected?.Invoke();
+		}
+
+		public void Disconnect()
+		{
+			BillingHandler = null;
+		}
+	}
+
+	public class InAppBillingHandler
+	{
+		readonly List<string> owned;
+
+		//! No purchase, nor purchase error, is ever reported: the user cancels every one.
+		public event Action<int, Purchase, string, string> OnProductPurchased { add {} remove {} }
+		public event Action<int, string> OnProductPurchasedError { add {} remove {} }
+
+		internal InAppBillingHandler(List<string> owned)
+		{
+			this.owned = owned;
+		}
+
+		public Task<IList<Product>> QueryInventoryAsync(IList<string> skuList, string itemType)
+		{
+			IList<Product> products = skuList.Select(id => new Product { ProductId = id, Title = id, Price = "$0.99", Price_Currency_Code = "USD" }).ToList();
+			return Task.FromResult(products);
+		}
+
+		public IList<Purchase> GetPurchases(string itemType)
+		{
+			lock(owned)
+				return owned.Select(id => new Purchase { ProductId = id }).ToList();
+		}
+
+		//! The user cancels: nothing is bought.
+		public void BuyProduct(Product product)
+		{
+		}
+
+		public void HandleActivityResult(int requestCode, Result resultCode, Intent data)
+		{
+		}
+
+		public bool ConsumePurchase(Purchase purchase)
+		{
+			lock(owned)
+				return owned.Remove(purchase.ProductId);
+		}
+	}
+}
+
+namespace Xamarin.InAppBilling.Utilities
+{
+	//! The game's files only import this namespace; a namespace reaches them only through a type in it.
+	static class ImportedOnly
+	{
+	}
+}
