@@ -54,7 +54,7 @@ namespace TordeNo
         static string currentLanguage;
         public static void reloadLanguageData()
         {
-            string lang = PlatformInfo.getTwoLetterLanguage();
+            string lang = string.IsNullOrEmpty(g.cfg.selectedLanguage) ? PlatformInfo.getTwoLetterLanguage() : g.cfg.selectedLanguage;
             string xmlFile = "text/en.xml";
             string xmlLanguageFile = "text/" + lang + ".xml";
             Lang.initializeXML(xmlFile, xmlLanguageFile, lang);

@@ -101,6 +101,11 @@ namespace Snippets
 			scale = new Vector2(sx, sy);
 		}
 
+		public void setScale(Vector2 s)
+		{
+			scale = s;
+		}
+
 		public void setDefaultColor(Color col)
 		{
 			defaultColor = col;
@@ -231,6 +236,11 @@ namespace Snippets
 				}
 				y += lineStep;
 			}
+		}
+
+		public void print(SpriteBatch sb, float x, float y, StringBuilder text, PrintFlags flags = PrintFlags.None)
+		{
+			print(sb, x, y, text.ToString(), flags);
 		}
 
 		static bool has(PrintFlags flags, PrintFlags any)

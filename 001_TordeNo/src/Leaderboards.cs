@@ -8,6 +8,11 @@ namespace TordeNo
             lastSubmitedScoreHasAnswer = false;
             g.gamesServices.SubmitScore("YOUR_LEADERBOARD_ID", score, OnScoreReceived);
         }
+        public static string getLeaderboardId(int nLeaderboard)
+        {
+            return "YOUR_LEADERBOARD_ID";
+        }
+
         static bool lastSubmitedScoreHasAnswer = false;
         static void OnScoreReceived(bool ok)
         {

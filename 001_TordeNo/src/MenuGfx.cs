@@ -189,7 +189,7 @@ namespace TordeNo
             g.spriteBatch.Draw(g.img.menuTexture, new Vector2(x, y), config, Color.White);
         }
 
-        public static void addBackButton(string menuID, int x, int y)
+        public static void addBackButton(string menuID, int x = 10, int y = 90)
         {
             Rectangle src = backBtn;
             Rectangle dst = src;

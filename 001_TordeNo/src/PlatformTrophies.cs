@@ -14,19 +14,19 @@ namespace TordeNo
         {
             switch (tt)
             {
-                case TrophyType.BeatEpisode1: return getString(TordeNo.Resource.String.achievement_winexpedition1);
-                case TrophyType.BeatEpisode2: return getString(TordeNo.Resource.String.achievement_winexpedition2);
-                case TrophyType.BeatEpisode3: return getString(TordeNo.Resource.String.achievement_winexpedition3);
-                case TrophyType.BeatEpisode4: return getString(TordeNo.Resource.String.achievement_winexpedition4);
-                case TrophyType.BeatEpisode5: return getString(TordeNo.Resource.String.achievement_winexpedition5);
-                case TrophyType.BeatEpisode6: return getString(TordeNo.Resource.String.achievement_winexpedition6);
-                case TrophyType.Kill100Mummies: return getString(TordeNo.Resource.String.achievement_kill100mummies);
-                case TrophyType.Kill500Troopers: return getString(TordeNo.Resource.String.achievement_kill500troopers);
-                case TrophyType.Kill1000Zombies: return getString(TordeNo.Resource.String.achievement_kill1000zombies);
-                case TrophyType.Rescue100Hostages: return getString(TordeNo.Resource.String.achievement_rescue100hostages);
-                case TrophyType.Pick5000Coins: return getString(TordeNo.Resource.String.achievement_pick5000coins);
-                case TrophyType.Get128Stars: return getString(TordeNo.Resource.String.achievement_get128stars);
-                case TrophyType.Convert50Cash: return getString(TordeNo.Resource.String.achievement_convert50cash);
+                case TrophyType.BeatEpisode1: return getString(TordeNo.Resource.String.achievement_clear_episode_1);
+                case TrophyType.BeatEpisode2: return getString(TordeNo.Resource.String.achievement_clear_episode_2);
+                case TrophyType.BeatEpisode3: return getString(TordeNo.Resource.String.achievement_clear_episode_3);
+                case TrophyType.BeatEpisode4: return getString(TordeNo.Resource.String.achievement_clear_episode_4);
+                case TrophyType.BeatEpisode5: return getString(TordeNo.Resource.String.achievement_clear_episode_5);
+                case TrophyType.BeatEpisode6: return getString(TordeNo.Resource.String.achievement_clear_episode_6);
+                case TrophyType.Kill100Mummies: return getString(TordeNo.Resource.String.achievement_kill_100_mummies);
+                case TrophyType.Kill500Troopers: return getString(TordeNo.Resource.String.achievement_kill_500_troopers);
+                case TrophyType.Kill1000Zombies: return getString(TordeNo.Resource.String.achievement_kill_1000_zombies);
+                case TrophyType.Rescue100Hostages: return getString(TordeNo.Resource.String.achievement_rescue_100_hostages);
+                case TrophyType.Pick5000Coins: return getString(TordeNo.Resource.String.achievement_pick_5000_coins);
+                case TrophyType.Get128Stars: return getString(TordeNo.Resource.String.achievement_get_128_stars);
+                case TrophyType.Convert50Cash: return getString(TordeNo.Resource.String.achievement_use_5_cash);
             }
             return null;
         }

@@ -35,6 +35,8 @@ namespace TordeNo
 		public static int screenWidth, screenHeight;
 		public static int guiWidth = 800, guiHeight = 480;
 		public static int gameWidth, gameHeight;
+		//! Screen pixels per playfield unit of the brick breaker's parts (MiniParticle).
+		public static int scale = 1;
 		public static int nFrames;
 
 		// Program flow
@@ -79,7 +81,11 @@ namespace TordeNo
 		public static float cashBonusDivider = 1;
 		public static int reportModeStart;
 		public static int[] maxLevelReached = new int[5];
-		public static RemoteConsole remoteConsole = new RemoteConsole();
+		public static GameMode gameMode;
+		public static int[] lastLevelSelectedSR = new int[5];
+		public static int lastLevelSelectedTA;
+		public static int maxLevelReachedTimeAttack;
+		public static RemoteConsole remoteConsole = new RemoteConsole(null, 0);
 
 		// Multiplayer
 		public static OnlineData online = new OnlineData();
@@ -91,6 +97,7 @@ namespace TordeNo
 		public static GameModels model = new GameModels();
 		public static KFont4 defaultFont, menuFont, ingameFont, ingameBigFont, smallFont;
 		public static Song currentSong;
+		public static Texture2D menuButton, menuMiniButtonOn;
 		public static string yes, no, YES, NO;
 		public static List<string> logText = new List<string>();
 		public static bool drawDebugLog;
@@ -103,6 +110,7 @@ namespace TordeNo
 		public static AdvertManager3 dorrarenAdvertManager;
 		public static IntAdManager intAdManager;
 		public static AdmobRewards rewardsManager;
+		public static OwnAdsManager ownAds = new OwnAdsManager();
 		public static OwnAdsRenderer ownAdsControl;
 
 		//! The text for that key in the current language (English where it lacks one).

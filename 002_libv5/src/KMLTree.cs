@@ -122,6 +122,15 @@ namespace Snippets
 			return child == null ? defaultValue : cpp.atob(child.value);
 		}
 
+		//! The child's value split at separator into ints, or null if there is no such child.
+		public int[] getIntArray(string key, char separator)
+		{
+			KMLTree child = getSubtree(key);
+			if(child == null)
+				return null;
+			return Array.ConvertAll(child.value.Split(new[] { separator }, StringSplitOptions.RemoveEmptyEntries), s => cpp.atoi(s.Trim(), 0));
+		}
+
 		//! The raw data of a {key,length} child, or null.
 		public byte[] getBytes(string key)
 		{
@@ -129,6 +138,17 @@ namespace Snippets
 			if(child == null)
 				return null;
 			return child.data ?? Encoding.UTF8.GetBytes(child.value);
+		}
+
+		//! The ints written by KMLWriter.writeBinaryProperty(key, int[]), or defaultValue.
+		public int[] getBytesAsIntArray(string key, int[] defaultValue)
+		{
+			byte[] bytes = getBytes(key);
+			if(bytes == null)
+				return defaultValue;
+			int[] ret = new int[bytes.Length / 4];
+			Buffer.BlockCopy(bytes, 0, ret, 0, ret.Length * 4);
+			return ret;
 		}
 
 		//! This node's data, written by KMLWriter.writeSerializedProperty, as an object.

@@ -112,6 +112,13 @@ namespace Snippets
 			write("\n");
 		}
 
+		public void writeBinaryProperty(string key, int[] data)
+		{
+			byte[] bytes = new byte[data.Length * 4];
+			Buffer.BlockCopy(data, 0, bytes, 0, bytes.Length);
+			writeBinaryProperty(key, bytes);
+		}
+
 		//! Stores the object as XML, read back by KMLReader.readSerializedProperty or KMLTree.getSerializedValue.
 		public void writeSerializedProperty(string key, object obj)
 		{

@@ -71,7 +71,7 @@ namespace Snippets
 		}
 
 		//! Loads values from the gameTime instance into ours.
-		public void getDataFromTimespans(TimeSpan elapsedTime, TimeSpan totalTime, bool runningOnUpdate)
+		public void getDataFromTimespans(TimeSpan elapsedTime, TimeSpan totalTime, bool runningOnUpdate = false)
 		{
 			secondsThisFrame = (float)elapsedTime.TotalSeconds;
 			totalMilis = (int)totalTime.TotalMilliseconds;

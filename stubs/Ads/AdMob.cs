@@ -14,6 +14,7 @@ namespace Android.Gms.Ads
 	public class AdRequest
 	{
 		public const int ErrorCodeNoFill = 3;
+		public const string DeviceIdEmulator = "emulator";
 
 		public class Builder
 		{
@@ -35,6 +36,36 @@ namespace Android.Gms.Ads
 		{
 			return new RewardedVideoAd();
 		}
+	}
+
+	public abstract class AdListener : Java.Lang.Object
+	{
+		public virtual void OnAdLoaded() { }
+		public virtual void OnAdFailedToLoad(int errorCode) { }
+		public virtual void OnAdClosed() { }
+	}
+
+	//! A banner view: every load ends at once in the listener's no-fill callback.
+	public class AdView : Android.Views.View
+	{
+		public AdSize AdSize { get; set; }
+		public string AdUnitId { get; set; }
+		public AdListener AdListener { get; set; }
+		public AdView(Android.Content.Context context) { }
+		public void LoadAd(AdRequest request) { AdListener?.OnAdFailedToLoad(AdRequest.ErrorCodeNoFill); }
+		public void Pause() { }
+		public void Resume() { }
+	}
+
+	//! An interstitial: never loaded, so never shown.
+	public class InterstitialAd
+	{
+		public string AdUnitId { get; set; }
+		public AdListener AdListener { get; set; }
+		public bool IsLoaded { get { return false; } }
+		public InterstitialAd(Android.Content.Context context) { }
+		public void LoadAd(AdRequest request) { AdListener?.OnAdFailedToLoad(AdRequest.ErrorCodeNoFill); }
+		public void Show() { }
 	}
 }
 

@@ -13,7 +13,6 @@ using Xamarin.InAppBilling;
 using System.Linq;
 using Android.Content;
 using Xamarin;
-using Snippets.Networking;
 
 namespace TordeNo
 {

@@ -63,7 +63,7 @@ namespace Snippets
 		/// Adds a new menu as head of the stack (current menu)
 		/// This function should only be called at the moment of creation so that we don't need to delete child menus
 		/// </summary>
-		public void addMenu(GenericMenu menu)
+		public void addMenu(GenericMenu menu, bool skipDeactivationSequence = false)
 		{
 			if (currentMenu >= MaxStackedMenus)
 				return;

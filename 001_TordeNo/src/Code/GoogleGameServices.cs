@@ -275,7 +275,7 @@ namespace Snippets
         public void OnConnectionFailed(ConnectionResult connectionResult)
         {
             isConnected = false;
-            Log.Debug(TAG, "onConnectionFailed:" + connectionResult);
+            Android.Util.Log.Debug(TAG, "onConnectionFailed:" + connectionResult);
             if (mResolvingConnectionFailure)
             {
                 return;

@@ -129,6 +129,12 @@ namespace TordeNo
             g.status = FSMStatus.FSM_MENU;
         }
 
+	    public void maybeShowRateUs()
+	    {
+	        if (canShowRateUs())
+	            g.menuManager.addMenu(new MenuPopups(MenuPopupType.RateUs));
+	    }
+
 	    public bool canShowRateUs()
 	    {
 	        if (g.cfg.ratedUs)
@@ -145,7 +151,7 @@ namespace TordeNo
 
 		//-----------------	
 
-		bool showInitialInterstitial()
+		public bool showInitialInterstitial()
 		{
 		    mainMenuInitializations++;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Microsoft.Xna.Framework.Graphics;
-using Snippets.Networking;
 using Android.Content;
 
 namespace Snippets

@@ -1,6 +1,6 @@
 using Microsoft.Xna.Framework;
 
-namespace TordeNo
+namespace snippets_PCL
 {
 	//! One piece of debris flying off, as FlyingDebrisManager keeps them.
 	internal struct FlyingDebris

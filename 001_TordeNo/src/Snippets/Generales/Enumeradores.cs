@@ -20,7 +20,26 @@ namespace Snippets
 		RightAlign = 8,	
 		Scale = 0x20,
 
-		FixedFont = 64
+		FixedFont = 64,
+		Middle = 0x80,
+		BottomEdge = 0x100,
+		UseNewlines = 0x200,
+		Uppercase = 0x400,
+		WithoutAccents = 0x800,
+		SourceRectangle = 0x1000,
+		useBuffers = 0x2000,
+
+		// Other names for the same flags
+		Center = Centered,
+		CenterX = Centered,
+		JustifyCenter = Centered,
+		Right = RightAlign,
+		RightEdge = RightAlign,
+		VCentered = Middle,
+		VCenter = Middle,
+		CenterY = Middle,
+		LastScaleAfterFlag = Scale,
+		IngameFontFlags = Scale
 	}
 
 	public enum DorrarenModelFlags

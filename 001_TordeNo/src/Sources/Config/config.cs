@@ -7,6 +7,7 @@ namespace TordeNo
 		public string anonymousUserId;
 		public int lastShownChangelog;
 		public int bloodMode;
+		public int bloomMode;
 		public bool askedUpDown;
 		public bool allowUpDownTargetting;
 		public string country;

@@ -8,7 +8,7 @@ namespace TordeNo.Menu
     {
         public override void Initialize()
         {
-            g.online.server = new GPSOnlineObject();
+            g.online.server = new GPSOnlineServer();
             OnlineAndroidHelper.init();
             g.drawDebugLog = true;
         }
@@ -29,12 +29,12 @@ namespace TordeNo.Menu
                 switch (buttonPressed)
                 {
                     case "quickGame":
-                        g.online.server.startQuickGame();
+                        g.online.server.startQuickGame(3, 7);
                         g.menuManager.addMenu(new MenuOnlineRoom());
                         Sound.playSfx(Sound.accept);
                         break;
                     case "invite":
-                        g.online.server.invitePlayers();
+                        g.online.server.invitePlayers(1, 3);
                         Sound.playSfx(Sound.accept);
                         break;
                     case "back":

@@ -74,7 +74,7 @@ namespace TordeNo.Menu
         void renderOptions(TordeNoTime gameTime)
         {
             MenuGfx.addBackButton("back", 10, 90);
-            string text = TordeNo.g.online.server.status.ToString();
+            string text;
             if(status == Status.DisplayRecords)
                 TordeNo.g.defaultFont.print(TordeNo.g.spriteBatch, 200, 200, "I have the results");
             else

@@ -50,9 +50,9 @@ namespace TordeNo.Menu {
 				if (claimTimeCount > 30 * 0.001f) {
 					
 					bonusRemaining--;
-					CurrencyManager.addGameDiamonds(1);
+					g.cfg.cashBonus++;
 					if (bonusRemaining % 2 == 0)
-						Sound.playSfx(Sound.sndFire);
+						Sound.playSfx(Sound.gunshot);
 					
 					claimTimeCount = 0;
 					if (bonusRemaining <= 0) {

@@ -49,7 +49,7 @@ namespace TordeNo.Menu
 		{
 			string retFlag;
 			bool ret;
-			ret = MenuGenerator.RtUpdate(out retFlag, null);
+			ret = MenuGenerator.RtUpdate(out retFlag);
 			if (ret)
 			{
 				if (retFlag == "back")
@@ -66,7 +66,9 @@ namespace TordeNo.Menu
 					if (g.maxLevelReached[g.partida.dificultat] == 0)
 					{
 						Sound.playSfx(Sound.accept);
-						g.mainFSM.initPlay(0);
+						g.partida.nLevel = 0;
+						g.game.loadLevel();
+						g.mainFSM.initPlay();
 					}
 					else
 					{

@@ -102,14 +102,14 @@ namespace TordeNo.Menu {
 				g.backPressed = false;
 				
 				if (g.online.wifiGame) {
-					g.wifi.room.closeRoom();
+					g.multiplayer.room.closeRoom();
 					g.menuManager.replaceMenu(new MenuWifi());
 				}
 				else {
 					g.online.server.leaveCurrentRoom();
 					g.menuManager.replaceMenu(new MenuOnline());
 				}
-				g.mainFSM.showInterstitialOrRate(true);
+				g.mainFSM.showInitialInterstitial();
 			}
 		}
 		

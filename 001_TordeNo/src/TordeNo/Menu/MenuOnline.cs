@@ -171,7 +171,10 @@ namespace TordeNo.Menu {
 			g.online.onlineManager.initGame();
 			
 			Sound.playSfx(Sound.accept);
-			g.mainFSM.initPlay(levelOnline-1);
+			g.partida.nCity = (levelOnline-1) / 6;
+			g.partida.nLevel = (levelOnline-1) % 6;
+			g.game.loadLevel();
+			g.mainFSM.initPlay();
 		}
 		
 		public override void Update(float deltaTime) {

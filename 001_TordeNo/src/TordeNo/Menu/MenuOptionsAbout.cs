@@ -55,9 +55,9 @@ namespace TordeNo.Menu
 						break;
 					
 					case "delPurch":
-						Sound.playSfx(Sound.hitPal);
+						Sound.playSfx(Sound.keyTap);
 						g.inAppManager.__DEBUG__consumeAllPurchases();
-						Sound.playSfx(Sound.hitBrick);
+						Sound.playSfx(Sound.accept);
 						break;
 				}
 			}

@@ -40,7 +40,7 @@ namespace TordeNo.Menu
 		private string getSfxText() {
 			string msg = "";
 			
-			switch (g.cfg.soundVol) {
+			switch (g.cfg.soundSetting) {
 				case 0: msg = "Mute"; break;
 				case 1: msg = "33%"; break;
 				case 2: msg = "66%"; break;
@@ -53,7 +53,7 @@ namespace TordeNo.Menu
 		private string getMusicText() {
 			string msg = "";
 			
-			switch (g.cfg.musicVol) {
+			switch (g.cfg.musicSetting) {
 				case 0: msg = "Mute"; break;
 				case 1: msg = "33%"; break;
 				case 2: msg = "66%"; break;

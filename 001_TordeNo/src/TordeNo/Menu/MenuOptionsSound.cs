@@ -42,7 +42,7 @@ namespace TordeNo.Menu
 		String getSfxText()
 		{
 			string txt = "";
-			switch(g.cfg.soundVol)
+			switch(g.cfg.soundSetting)
 			{
 			case 0: txt="Mute"; break;
 			case 1: txt="33%"; break;
@@ -55,7 +55,7 @@ namespace TordeNo.Menu
 		String getMusicText()
 		{
 			string txt = "";
-			switch(g.cfg.musicVol)
+			switch(g.cfg.musicSetting)
 			{
 			case 0: txt="Mute"; break;
 			case 1: txt="33%"; break;
@@ -77,7 +77,7 @@ namespace TordeNo.Menu
 			
 			string retFlag;
 			bool ret;
-			ret = MenuGenerator.RtUpdate(out retFlag, null);
+			ret = MenuGenerator.RtUpdate(out retFlag);
 			if (ret)
 			{
 				switch(retFlag)
@@ -86,12 +86,12 @@ namespace TordeNo.Menu
 					g.backPressed = true;
 					break;
 				case "sfx":
-					g.cfg.soundVol=(g.cfg.soundVol + 1)%4;
+					g.cfg.soundSetting=(g.cfg.soundSetting + 1)%4;
 					Sound.playSfx(Sound.accept);
 					sfxBtn.setText(getSfxText());
 					break;
 				case "music":
-					g.cfg.musicVol=(g.cfg.musicVol + 1)%4;
+					g.cfg.musicSetting=(g.cfg.musicSetting + 1)%4;
 					Sound.playSfx(Sound.accept);
 					musicBtn.setText(getMusicText());
 					Music.loadSong(0);

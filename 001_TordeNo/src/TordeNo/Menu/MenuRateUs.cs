@@ -45,7 +45,7 @@ namespace TordeNo.Menu
 			g.timestampLastAskForRate = DateTime.Now;
 			string retFlag;
 			bool ret;
-			ret = MenuGenerator.RtUpdate(out retFlag, null);
+			ret = MenuGenerator.RtUpdate(out retFlag);
 			if (ret)
 			{
 				switch(retFlag)
@@ -67,7 +67,7 @@ namespace TordeNo.Menu
 					Tools.rateGame("");
 					g.menuManager.back();
 					TrackerManager.trackEvent("rate", "never", "");
-					g.cfg.neverRateUs = true;
+					g.cfg.ratedUs = true;
 					break;
 				}
 			}

@@ -139,7 +139,7 @@ namespace TordeNo.Menu
 
 			string retFlag;
 			bool ret;
-			ret = MenuGenerator.RtUpdate(out retFlag, null);
+			ret = MenuGenerator.RtUpdate(out retFlag);
 			if (ret)
 			{
 				switch(retFlag)
@@ -150,7 +150,9 @@ namespace TordeNo.Menu
 					break;
 				case "continue":
 					Sound.playSfx(Sound.accept);
-					g.mainFSM.initPlay (g.partida.level);
+					g.partida.nLevel = g.partida.level;
+					g.game.loadLevel();
+					g.mainFSM.initPlay();
 					break;
 				case "gpSign" :
 					Sound.playSfx(Sound.accept);

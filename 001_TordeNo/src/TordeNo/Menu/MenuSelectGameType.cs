@@ -46,7 +46,7 @@ namespace TordeNo.Menu
 		{
 			string retFlag;
 			bool ret;
-			ret = MenuGenerator.RtUpdate(out retFlag, null);
+			ret = MenuGenerator.RtUpdate(out retFlag);
 			if (ret)
 			{
 				switch (retFlag)

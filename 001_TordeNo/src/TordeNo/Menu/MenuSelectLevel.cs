@@ -98,7 +98,7 @@ namespace TordeNo.Menu
 			}
 
 			bool ret;
-			if (retFlag==null) ret = MenuGenerator.RtUpdate(out retFlag, null);
+			if (retFlag==null) ret = MenuGenerator.RtUpdate(out retFlag);
 				else ret = true;
 
 			if (ret)
@@ -127,7 +127,9 @@ namespace TordeNo.Menu
 					{
 						g.lastLevelSelectedSR [g.partida.dificultat] = lev - 1;
 						Sound.playSfx (Sound.accept);
-						g.mainFSM.initPlay (lev - 1);
+						g.partida.nLevel = lev - 1;
+						g.game.loadLevel();
+						g.mainFSM.initPlay();
 					} 
 					else 
 					{

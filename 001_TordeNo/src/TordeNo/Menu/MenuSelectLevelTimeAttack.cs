@@ -68,7 +68,7 @@ namespace TordeNo.Menu
 		{
 			string retFlag;
 			bool ret;
-			ret = MenuGenerator.RtUpdate(out retFlag, null);
+			ret = MenuGenerator.RtUpdate(out retFlag);
 			if (ret)
 			{
 				if (retFlag == ">>")
@@ -90,7 +90,9 @@ namespace TordeNo.Menu
 					{
 						g.lastLevelSelectedTA = lev - 1;
 						Sound.playSfx (Sound.accept);
-						g.mainFSM.initPlay (lev - 1);
+						g.partida.nLevel = lev - 1;
+						g.game.loadLevel();
+						g.mainFSM.initPlay();
 					} 
 					else 
 					{

@@ -63,7 +63,7 @@ namespace TordeNo.Menu
 			Tools.asyncMessageBox("", String.Format("Now you're playing '{0} level'", lev[g.partida.dificultat]));
 			g.partida.lives++;
 
-			g.game.initLevel(g.partida.level, false);
+			g.game.loadLevel();
 			g.status = FSMStatus.FSM_PLAYING;
 
 		}
@@ -73,7 +73,7 @@ namespace TordeNo.Menu
 
 			string retFlag;
 			bool ret;
-			ret = MenuGenerator.RtUpdate(out retFlag, null);
+			ret = MenuGenerator.RtUpdate(out retFlag);
 			if (ret)
 			{
 				switch(retFlag)
@@ -93,7 +93,7 @@ namespace TordeNo.Menu
 					break;
 				case "ok":
 					Sound.playSfx(Sound.accept);
-					g.cfg.firstGame = false;
+					g.cfg.tutorialPassed = true;
 					TrackerManager.trackEvent("changeDif", "ok", "newdif "+g.partida.dificultat);
 					continueLevel();
 					break;

@@ -30,7 +30,7 @@ namespace TordeNo.Menu
 
 			g.ingameFont.print(g.spriteBatch, centerX, 120 + textY, "+25 diamond bonus!", flags);
 
-			int diamonds = CurrencyManager.getTotalDiamonds();
+			int diamonds = CurrencyManager.getRemainingCash();
 
 			drawDiamonds(g.guiWidth / 2, 170, diamonds);
 
@@ -45,9 +45,9 @@ namespace TordeNo.Menu
 			y += (int)pos.Y;
 
 			x -= size;
-			Rectangle srcRect = DiamondTools.getDiamondRectangle(-1);
+			Rectangle srcRect = MenuGfx.cashIcon;
 			Rectangle destRect = new Rectangle(x, y, size * 2, size);
-			g.spriteBatch.Draw(g.megapower, destRect, srcRect, Color.White);
+			g.spriteBatch.Draw(g.img.menuTexture, destRect, srcRect, Color.White);
 			g.ingameFont.setScale(1, 1);
 			g.ingameFont.setDefaultColor(Color.Black);
 			string text = string.Format("{0}", nDiamonds);

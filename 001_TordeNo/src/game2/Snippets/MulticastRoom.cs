@@ -51,7 +51,7 @@ namespace Snippets
 		public MulticastRoom (int _port, int playerID, IPAddress addr = null)
 		{
 			if (addr == null)
-				addr = IPAddress.Parse ("224.0.0.224");
+				addr = IPAddress.Parse (Environment.GetEnvironmentVariable ("TORDENO_WIFI_ADDRESS") ?? "127.255.255.255");
 			multisourceAddress = addr;
 			port = _port;
 			this.playerID = playerID;

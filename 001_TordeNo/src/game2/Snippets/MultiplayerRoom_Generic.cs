@@ -34,8 +34,10 @@ namespace Snippets
 				localEndPoint = new IPEndPoint (IPAddress.Any, port);
 
 				_clientWriter = new UdpClient ();
+				_clientWriter.EnableBroadcast = true;
+				bool multicast = (ipAddr.GetAddressBytes()[0] & 0xF0) == 224;
 
-				_clientWriter.JoinMulticastGroup(ipAddr);
+				if (multicast) _clientWriter.JoinMulticastGroup(ipAddr);
 
 				_clientReader = new UdpClient ();
 
@@ -44,7 +46,7 @@ namespace Snippets
 				_clientReader.Client.SetSocketOption (SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
 
 				_clientReader.Client.Bind (localEndPoint);
-				_clientReader.JoinMulticastGroup (ipAddr);
+				if (multicast) _clientReader.JoinMulticastGroup (ipAddr);
 
 				// Prêt à recevoir des messages
 				joined = true;

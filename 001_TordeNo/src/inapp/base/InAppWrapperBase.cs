@@ -10,8 +10,8 @@ namespace Snippets
     {
         internal Wrapper _platformHandler;
 
-        public delegate void InAppPurchasedHandler(string productID);
-        public delegate void InAppPurchasesRefreshedHandler();
+        public delegate void InAppPurchasedHandler(object sender, InAppPurchasedEventArgs args);
+        public delegate void InAppPurchasesRefreshedHandler(object sender, EventArgs args);
 
         public bool isInitialized;    // true if was called initialize()
         public bool isAvailable;      // true if iap is active and can purchase
@@ -36,6 +36,8 @@ namespace Snippets
 
         public virtual void refreshPurchasedItems()
         {
+            if (inAppRefreshHandler != null)
+                inAppRefreshHandler(this, EventArgs.Empty);
         }
 
         private static string s_lastPurchaseProductID;
@@ -44,12 +46,12 @@ namespace Snippets
             if (TordeNo.g.platformInfo.getInAppProvider() == PlatformInfo.InAppProvider.Amazon) {
                 {
                     if (inAppPurchasedHandler != null)
-                        inAppPurchasedHandler(Preferences.AB_PURCHASE_ID_NOT_PURCHASED);
+                        inAppPurchasedHandler(this, new InAppPurchasedEventArgs { productID = Preferences.AB_PURCHASE_ID_NOT_PURCHASED });
                 }
             } else {
                 lastPurchaseProductID = productName;
                 if (inAppPurchasedHandler != null)
-                    inAppPurchasedHandler(productName);
+                    inAppPurchasedHandler(this, new InAppPurchasedEventArgs { productID = productName });
             }
         }
 
@@ -64,11 +66,11 @@ namespace Snippets
             }
         }
 
-        public event EventHandler<InAppDebugMessageEventArgs> InAppDebugMessage;
+        public event EventHandler<InAppDebugMessageEventArgs> OnInAppsDebugMessage;
         public event EventHandler<InAppPurchasedEventArgs> InAppPurchased;
 
         protected void emitDebugMessage(string msg) {
-            InAppDebugMessage.raise<InAppDebugMessageEventArgs>(this, new InAppDebugMessageEventArgs(msg));
+            OnInAppsDebugMessage.raise<InAppDebugMessageEventArgs>(this, new InAppDebugMessageEventArgs(msg));
         }
 
         public bool logErrors;
@@ -83,6 +85,30 @@ namespace Snippets
             }
 
             return null;
+        }
+
+        //! The first product of the family (code.0, code.1...) on sale and not owned, or null.
+        public string getFirstAvailableOf(string code)
+        {
+            if (inAppList == null)
+                return null;
+            InAppInfo info = inAppList.Find(x => x.productID.StartsWith(code + ".") && !purchasedItems.Exists(p => p.productID == x.productID));
+            return info == null ? null : info.productID;
+        }
+
+        public int countPurchasedItemsStartingWith(string prefix)
+        {
+            return purchasedItems.Count(x => x.productID.StartsWith(prefix));
+        }
+
+        public void setProductListIDs(List<ManualInAppInfo> productList)
+        {
+            Preferences.saveManuallyInAppList(productList);
+        }
+
+        public ManualInAppInfo getInfoFromManualProductList(string productID)
+        {
+            return Preferences.loadManuallyInAppList().Find(x => x.productID == productID);
         }
 
         public List<string> getProductIDsAsStringList()

@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
 using TordeNo.Gui;
-using Snippets.Achievements;
 using TordeNo.Networking;
 using TordeNo.Menu;
 

@@ -2,7 +2,6 @@ using Snippets;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using TordeNo.Gui;
-using Snippets.Achievements;
 
 namespace TordeNo.Menu
 {

@@ -33,13 +33,12 @@ namespace TordeNo.Menu
 			{
 				if (retVal == "back") {
 					g.backPressed = true; 
-				} else {
+				} else if (retVal != "more") {
 					Sound.playSfx(Sound.accept);
 
 					g.cfg.selectedLanguage = retVal;
 
-					string fxmlFile = string.Format("text/{0}.xml", g.cfg.selectedLanguage);
-                    Lang.initializeXML("text/en.xml", fxmlFile, "en");
+					Initialization.reloadLanguageData();
 				}
 			}
 

@@ -75,6 +75,7 @@ namespace TordeNo.Menu
 
 			x = 3 * g.guiWidth / 4 - 20;
 			OptionButton.drawButton("gameConfig", "Game", x, y);
+			OptionButton.drawButton("lang", "language", x, y + dy);
 		}
 
 		public override void Draw(TordeNoTime gt) 

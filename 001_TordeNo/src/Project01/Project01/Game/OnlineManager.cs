@@ -123,16 +123,11 @@ namespace TordeNo
         DateTime lastSent;
         private void sendStatusToRoom()
         {
-            OnlineLevelMap olm = g.online.me.levelMap;
-            olm.buildBitfield(g.partida.level, g.brickContainer);
-            
-
             KMLWriter msg = new KMLWriter();
             msg.writeProperty("a", "id");
             msg.writeProperty("lv", g.partida.level);
             msg.writeProperty("tm", getTimeLeft());
             msg.writeProperty("sc", g.partida.score);
-            msg.writeBinaryProperty("st", olm.bitfield);
             if (g.online.wifiGame)
                 msg.writeProperty("id", g.anonymousUserId);
 
@@ -144,17 +139,13 @@ namespace TordeNo
             KMLTree kt = KMLTree.createKMLTree(msg.message);
             if (kt.getString("a", null) == "id")
             {
-                byte[] bitWiseLevel = kt.getBytes("st");
                 int playerLevel = kt.getInt("lv", -1);
-                if (bitWiseLevel == null)
-                    return;
                 if (g.online.levelList == null || Array.IndexOf(g.online.levelList, playerLevel) < 0)
                     return;
                 OnlinePlayer oPlayer = getPlayerById(msg.sender);
                 if (oPlayer == null)
                     return;
 
-                oPlayer.levelMap.setBitfield(playerLevel, bitWiseLevel);
                 oPlayer.score = kt.getInt("sc", -1);
                 oPlayer.timeLeft = kt.getFloat("tm", 0);
             }

@@ -1,7 +1,6 @@
 using Snippets;
 using TordeNo.Menu;
 
-#if __ANDROID__
 namespace TordeNo
 {
     class OnlineManagerGooglePlay : OnlineManager
@@ -69,4 +68,3 @@ namespace TordeNo
         }
     }
 }
-#endif

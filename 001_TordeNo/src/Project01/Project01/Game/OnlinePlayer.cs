@@ -16,8 +16,6 @@ namespace TordeNo
         public string name;
         public int score;
         public float timeLeft;
-        public RenderTarget2D renderTarget;
-        public OnlineLevelMap levelMap;
         public string platform;
         public int lastComms;
 
@@ -39,18 +37,6 @@ namespace TordeNo
         }
 
 
-
-        public OnlinePlayer()
-        {
-            levelMap = new OnlineLevelMap();
-        }
-
-        public void updateRenderTarget()
-        {
-            if (renderTarget == null)
-                renderTarget = new RenderTarget2D(g.GraphicsDevice, 44, 64);
-            levelMap.render(renderTarget);
-        }
 
     }
 }

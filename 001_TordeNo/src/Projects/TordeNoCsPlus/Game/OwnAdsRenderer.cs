@@ -52,7 +52,7 @@ namespace TordeNo
                 var rects = NineWayButton.createRectanglesFromCuttingPositions(32, -32, 32, -32, container.Width, container.Height);
                 nwContainer = new NineWayButton(g.img.menuTexture, container, rects);
                 Rectangle fator = new Rectangle(0, 55, g.guiWidth, g.guiHeight - 36);
-                nwContainer.draw(g.guiSpriteBatch, fator);
+                nwContainer.draw(g.guiSpriteBatch, fator, Color.White);
 
                 if (ad.tex != null)
                 {

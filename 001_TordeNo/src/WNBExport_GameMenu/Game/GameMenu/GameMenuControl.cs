@@ -1,9 +1,7 @@
 using TordeNo;
 using Microsoft.Xna.Framework.Input;
 using TordeNo.Gui;
-using TordeNo.Zone;
 using Microsoft.Xna.Framework;
-using TordeNo.BaseComponents;
 using Snippets;
 using Microsoft.Xna.Framework.Graphics;
 

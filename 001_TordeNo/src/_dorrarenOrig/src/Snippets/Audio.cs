@@ -155,7 +155,7 @@ namespace TordeNo
                 return;
             float distanceFromSoundToNode = (position - soundNavNode.getCenterPosition()).Length();
 
-            for (int i = 0; i < g.level.enemyList.Count; i++)
+            for (int i = 0; i < g.level.enemyList.Length; i++)
             {
                 GenericEnemy ene = g.level.enemyList[i];
                 if (ene == null || ene.hp <= 0 || ene is HostageEnemy || ene.deaf || ene.getStatus() != EnemyStatus.Waiting)

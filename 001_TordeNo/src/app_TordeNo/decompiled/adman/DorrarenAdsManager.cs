@@ -111,7 +111,7 @@ namespace Snippets
 		{
 			if (advertImage != null && !(AdUrl == ""))
 			{
-				GestureSample[] gestureList = GestureManager.gestureList;
+				var gestureList = GestureManager.gestureList;
 				foreach (GestureSample gestureSample in gestureList)
 				{
 					if (gestureSample.GestureType == GestureType.Tap)

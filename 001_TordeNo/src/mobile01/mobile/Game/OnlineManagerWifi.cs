@@ -21,7 +21,7 @@ namespace TordeNo
 
         public override OnlineMessage getMessage()
         {           
-            byte[] message = g.wifi.room.readMessageFromRoom();
+            byte[] message = g.multiplayer.room.readMessageFromRoom();
             if (message == null)
                 return null;
             KMLTree kt = KMLTree.createKMLTree(message);
@@ -30,12 +30,12 @@ namespace TordeNo
 
         public override void sendReliableMessage(KMLWriter kml)
         {
-            g.wifi.room.writeMessageToRoom(kml);
+            g.multiplayer.room.sendUnreliableMessage(kml);
         }
 
         public override void sendUnreliableMessage(KMLWriter kml)
         {
-            g.wifi.room.writeMessageToRoom(kml);
+            g.multiplayer.room.sendUnreliableMessage(kml);
         }
 
         public override int getNumConnectedPlayers()

@@ -17,7 +17,7 @@ namespace TordeNo
 
         static void sendMessageToServer(byte[] msg)
         {
-            g.online.server.sendUnrealiableMessageToRoom(msg);
+            g.online.server.sendUnrealiableMessageToRoomToOthers(msg);
             OnlineAndroidHelper.addOwnDataToPlayerData(msg); 
         }
 

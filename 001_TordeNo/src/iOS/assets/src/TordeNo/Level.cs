@@ -12,7 +12,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 
 using Snippets;
-using Ext;
 
 namespace TordeNo
 {

@@ -8,7 +8,8 @@ namespace TordeNo
         LockedBySwitch,
         LockedByYellowKey,
         LockedByBlueKey,
-        LockedByRedKey            
+        LockedByRedKey,
+        ToNextLevel
     }
     public class DoorObject : GameObject, IInteractiveObject
     {

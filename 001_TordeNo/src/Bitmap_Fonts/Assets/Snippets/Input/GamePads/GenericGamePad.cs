@@ -23,6 +23,14 @@ namespace Snippets.GamePads
 			currentPadState = new GenericGamePadState();
 		}
 
+		private bool emulating;
+
+		//! The pad that the platform emulates from its own keys: the phone's back key is the pad's Back (Select).
+		public GenericGamePad(DesiredPad desiredPad) : this(0)
+		{
+			emulating = desiredPad == DesiredPad.Emulating;
+		}
+
 		public PadType getPadType()
 		{
 			if (!currentPadState.isConnected)
@@ -73,6 +81,8 @@ namespace Snippets.GamePads
 
 			state.Buttons.Start = rawInput.Buttons.Start == ButtonState.Pressed;
 			state.Buttons.Select = rawInput.Buttons.Back == ButtonState.Pressed;
+			if (emulating && Keyboard.GetState().IsKeyDown(Keys.Escape))
+				state.Buttons.Select = true;
 
 			state.ThumbSticks.Left = rawInput.ThumbSticks.Left;
 			state.ThumbSticks.Right = rawInput.ThumbSticks.Right;

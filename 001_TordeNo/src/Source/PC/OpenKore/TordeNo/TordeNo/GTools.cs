@@ -469,5 +469,13 @@ namespace TordeNo
       g.cfg.maxLevelReached = currentMaxLevel;
       return true;
     }
+
+    //! Hands the text to the apps that share text (Android's ACTION_SEND).
+    public static void share(string text)
+    {
+      var intent = new Android.Content.Intent("android.intent.action.SEND");
+      intent.PutExtra("android.intent.extra.TEXT", text);
+      g.activity.StartActivity(intent);
+    }
   }
 }

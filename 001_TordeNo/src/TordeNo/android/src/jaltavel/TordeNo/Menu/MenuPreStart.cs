@@ -8,7 +8,6 @@ using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 using TordeNo;
-using TordeNo.Screens;
 using Snippets;
 
 namespace TordeNo.Menu
