@@ -105,7 +105,7 @@ namespace TordeNo
 		// Services
 		public static BDLog playerLog;
 		public static IGamesServices gamesServices;
-		public static InAppWrapper inAppManager;
+		public static InAppWrapper inAppManager = new InAppWrapper();
 		public static bool purchasingItem;
 		public static AdvertManager3 dorrarenAdvertManager;
 		public static IntAdManager intAdManager;

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using Android.Content;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 
 namespace Android.App
@@ -27,6 +28,8 @@ namespace Android.App
 		public static void start(Assembly program)
 		{
 			Stubs.GameServer.startIfLocal();
+			// The app's personal folder, where the phone keeps its files ($HOME/Documents here).
+			Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
 			programAssembly = program;
 			Type launcher = program.GetTypes().FirstOrDefault(t =>
 				typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
@@ -118,15 +121,33 @@ namespace Android.App
 				this.activity = activity;
 			}
 
+			//! The touch screen: DesktopGL doesn't turn the mouse into touches (EnableMouseTouchPoint),
+			//! so the left button is fed to the TouchPanel as one finger.
+			static readonly MethodInfo addTouchEvent = typeof(TouchPanel).GetMethod("AddEvent", BindingFlags.Static | BindingFlags.NonPublic,
+				null, new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2) }, null);
+			bool touching;
+
 			public override void Initialize()
 			{
-				TouchPanel.EnableMouseTouchPoint = true;
 				activity.resume();
 				base.Initialize();
 			}
 
+			void feedTouch()
+			{
+				MouseState mouse = Mouse.GetState();
+				bool down = mouse.LeftButton == ButtonState.Pressed;
+				if(!down && !touching)
+					return;
+				TouchLocationState state = down ? (touching ? TouchLocationState.Moved : TouchLocationState.Pressed) : TouchLocationState.Released;
+				touching = down;
+				addTouchEvent.Invoke(null, new object[] { 1, state, new Vector2(mouse.X, mouse.Y) });
+			}
+
 			public override void Update(GameTime gameTime)
 			{
+				if(Game.IsActive)
+					feedTouch();
 				while(true)
 				{
 					Action action;

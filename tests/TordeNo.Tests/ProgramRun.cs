@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using System.Threading;
+using TordeNo;
+
+namespace TordeNo.Tests
+{
+	//! Runs the program from its start (the host stand-in, SplashScreen, Activity1, XNAMain) on
+	//! the test's thread, in a fresh HOME, until a condition holds on the game's thread.
+	static class ProgramRun
+	{
+		public static readonly string home = Path.Combine(Path.GetTempPath(), "tordeno-tests-" + Environment.ProcessId);
+
+		static ProgramRun()
+		{
+			Directory.CreateDirectory(home);
+			Environment.SetEnvironmentVariable("HOME", home);
+			Environment.SetEnvironmentVariable("ALSOFT_DRIVERS", "null");
+		}
+
+		//! Empties the app's local folder, as on a new install.
+		public static void clearStorage()
+		{
+			string personal = Path.Combine(home, "Documents");
+			if(Directory.Exists(personal))
+				Directory.Delete(personal, true);
+		}
+
+		//! Starts the program and closes its window once until() holds, or after timeoutSeconds.
+		//! Each frame, step() runs on the game's thread first. Returns whether until() held.
+		public static bool run(Func<bool> until, int timeoutSeconds = 60, Action step = null)
+		{
+			bool reached = false;
+			DateTime deadline = DateTime.Now.AddSeconds(timeoutSeconds);
+			bool stop = false;
+			Thread watcher = new Thread(() =>
+			{
+				while(!stop)
+				{
+					Thread.Sleep(20);
+					if(g.activity == null || XNAMain.instance == null)
+						continue;
+					g.activity.RunOnUiThread(() =>
+					{
+						if(stop)
+							return;
+						step?.Invoke();
+						if(until())
+							reached = true;
+						if(reached || DateTime.Now > deadline)
+						{
+							stop = true;
+							XNAMain.instance.Exit();
+						}
+					});
+				}
+			});
+			g.activity = null;
+			XNAMain.instance = null;
+			watcher.Start();
+			Android.App.ActivityHost.start(typeof(XNAMain).Assembly);
+			stop = true;
+			watcher.Join();
+			return reached;
+		}
+	}
+}
