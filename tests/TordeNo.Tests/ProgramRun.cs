@@ -16,6 +16,9 @@ namespace TordeNo.Tests
 			Directory.CreateDirectory(home);
 			Environment.SetEnvironmentVariable("HOME", home);
 			Environment.SetEnvironmentVariable("ALSOFT_DRIVERS", "null");
+			string server = Stubs.GameServer.start();
+			Environment.SetEnvironmentVariable("TORDENO_SERVER", server);
+			TordeNo.Networking.NetThread.serverAddress = server;
 		}
 
 		//! Empties the app's local folder, as on a new install.
@@ -24,6 +27,20 @@ namespace TordeNo.Tests
 			string personal = Path.Combine(home, "Documents");
 			if(Directory.Exists(personal))
 				Directory.Delete(personal, true);
+			g.cfg = new GameConfig();
+			g.progress = new GameProgress();
+			g.stats = new Stats();
+		}
+
+		//! The program's file and gzip services, as XNAMain registers them, over an empty personal
+		//! folder, for tests that use storage without running the program.
+		public static void useStorage()
+		{
+			clearStorage();
+			Directory.CreateDirectory(Path.Combine(home, "Documents"));
+			Snippets.ServiceManager.AddService<Snippets.IFileIO>(new Snippets.ImplFileIO());
+			Snippets.ServiceManager.AddService<Snippets.IGZipTools>(new Snippets.ImplGZipTools());
+			g.AndroidAssets = new Android.Content.Res.AssetManager();
 		}
 
 		//! Starts the program and closes its window once until() holds, or after timeoutSeconds.
@@ -58,9 +75,15 @@ namespace TordeNo.Tests
 			g.activity = null;
 			XNAMain.instance = null;
 			watcher.Start();
-			Android.App.ActivityHost.start(typeof(XNAMain).Assembly);
-			stop = true;
-			watcher.Join();
+			try
+			{
+				Android.App.ActivityHost.start(typeof(XNAMain).Assembly);
+			}
+			finally
+			{
+				stop = true;
+				watcher.Join();
+			}
 			return reached;
 		}
 	}

@@ -36,10 +36,24 @@ namespace Android.App
 			if(launcher == null)
 				throw new InvalidOperationException("No activity has MainLauncher = true");
 
-			startActivity(new Intent(null, launcher));
-			runPendingStarts();
-			while(running.Count > 0)
-				finish(running[running.Count - 1]);
+			try
+			{
+				if(pendingStarts.Count == 0)	// else what was asked before the start (a notification tapped) starts the app
+					startActivity(new Intent(null, launcher));
+				runPendingStarts();
+				while(running.Count > 0)
+					finish(running[running.Count - 1]);
+			}
+			catch
+			{
+				// An exception that reaches the system ends the app, as on the phone.
+				running.Clear();
+				lock(pendingStarts)
+					pendingStarts.Clear();
+				lock(uiActions)
+					uiActions.Clear();
+				throw;
+			}
 		}
 
 		internal static void startActivity(Intent intent)
