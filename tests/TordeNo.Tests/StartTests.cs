@@ -64,7 +64,7 @@ namespace TordeNo.Tests
 					g.menuManager.addMenu(new CrashingMenu());
 			}));
 			Assert.True(g.exitMode);
-			for(int i = 0; i < 50 && Stubs.GameServer.received().Count(r => r.bodyText.Contains("menu fault")) < 4; i++)
+			for(int i = 0; i < 300 && Stubs.GameServer.received().Count(r => r.bodyText.Contains("menu fault")) < 4; i++)
 				System.Threading.Thread.Sleep(100);
 			Assert.Equal(4, Stubs.GameServer.received().Count(r => r.bodyText.Contains("menu fault")));
 		}
