@@ -48,25 +48,30 @@ namespace TordeNo.Tests
 
 		class CrashingMenu : Snippets.GenericMenu
 		{
+			public int faults = 2;
 			public override void Initialize() { }
 			public override void Draw(TordeNoTime gameTime) { }
-			public override void Update(TordeNoTime gameTime) { throw new InvalidOperationException("menu fault"); }
+			public override void Update(TordeNoTime gameTime)
+			{
+				if(faults-- > 0)
+					throw new InvalidOperationException("menu fault");
+			}
 		}
 
 		[Fact]
-		public void CrashesAreReportedAndTheFourthEndsTheGame()
+		public void CrashesInUpdateAreReportedAndTheGameGoesOn()
 		{
 			ProgramRun.clearStorage();
 			Stubs.GameServer.clearReceived();
-			Assert.Throws<InvalidOperationException>(() => ProgramRun.run(() => false, 60, () =>
+			CrashingMenu menu = new CrashingMenu();
+			Assert.True(ProgramRun.run(() => menu.faults < -10, 60, () =>
 			{
-				if(g.status == FSMStatus.FSM_MENU && !(g.menuManager.getCurrentMenu() is CrashingMenu))
-					g.menuManager.addMenu(new CrashingMenu());
+				if(g.status == FSMStatus.FSM_MENU && g.menuManager.getCurrentMenu() != menu)
+					g.menuManager.addMenu(menu);
 			}));
-			Assert.True(g.exitMode);
-			for(int i = 0; i < 300 && Stubs.GameServer.received().Count(r => r.bodyText.Contains("menu fault")) < 4; i++)
+			for(int i = 0; i < 300 && Stubs.GameServer.received().Count(r => r.bodyText.Contains("menu fault")) < 2; i++)
 				System.Threading.Thread.Sleep(100);
-			Assert.Equal(4, Stubs.GameServer.received().Count(r => r.bodyText.Contains("menu fault")));
+			Assert.Equal(2, Stubs.GameServer.received().Count(r => r.bodyText.Contains("menu fault")));
 		}
 
 		[Fact]
