@@ -88,6 +88,8 @@ namespace Android.Gms.Games
 
 		public PendingResult UnlockImmediate(IGoogleApiClient client, string id)
 		{
+			if(!client.IsConnected)
+				throw new System.InvalidOperationException("GoogleApiClient is not connected yet.");
 			lock(this)
 				unlocked.Add(id);
 			return new PendingResult(new GamesResult());
@@ -95,6 +97,8 @@ namespace Android.Gms.Games
 
 		public void SetSteps(IGoogleApiClient client, string id, int numSteps)
 		{
+			if(!client.IsConnected)
+				throw new System.InvalidOperationException("GoogleApiClient is not connected yet.");
 			lock(this)
 				steps[id] = numSteps;
 		}
@@ -112,6 +116,8 @@ namespace Android.Gms.Games
 
 		public PendingResult SubmitScoreImmediate(IGoogleApiClient client, string id, long score)
 		{
+			if(!client.IsConnected)
+				throw new System.InvalidOperationException("GoogleApiClient is not connected yet.");
 			lock(this)
 			{
 				if(!scores.TryGetValue(id, out var list))

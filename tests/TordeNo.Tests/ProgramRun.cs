@@ -9,6 +9,9 @@ namespace TordeNo.Tests
 	//! the test's thread, in a fresh HOME, until a condition holds on the game's thread.
 	static class ProgramRun
 	{
+		//! Finished games stay referenced: their finalizers would call GL on a display that is gone.
+		static readonly System.Collections.Generic.List<object> finished = new System.Collections.Generic.List<object>();
+
 		public static readonly string home = Path.Combine(Path.GetTempPath(), "tordeno-tests-" + Environment.ProcessId);
 
 		static ProgramRun()
@@ -83,6 +86,7 @@ namespace TordeNo.Tests
 			{
 				stop = true;
 				watcher.Join();
+				finished.Add(XNAMain.instance);
 			}
 			return reached;
 		}

@@ -240,6 +240,7 @@ namespace Snippets
         public void OnConnected(Bundle connectionHint)
         {
             isConnected = true;
+            mSignInClicked = false;
             onConnectedBundle = connectionHint;
             runActionsAfterSignIn();
 

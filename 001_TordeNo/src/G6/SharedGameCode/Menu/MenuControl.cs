@@ -4,7 +4,7 @@ using TordeNo.Gui;
 
 namespace TordeNo.Menu
 {
-	//! The control settings that Control reads: movement and turning sensitivity, up/down aiming, vibration.
+	//! The control settings that Control reads: turning sensitivity, up/down aiming, vibration (and walking sensitivity off the rails).
 	class MenuControl : GenericMenu
 	{
 		const int SensitivityLevels = 5;
@@ -64,7 +64,8 @@ namespace TordeNo.Menu
 
 			MenuGfx.addBackButton("back");
 
-			OptionButton.drawExpandedButton("moveSens", string.Format("{0}: {1}/{2}", Lang.getText("movementSensitivity"), g.cfg.movementSensitivity + 1, SensitivityLevels), g.guiWidth / 2, y + dy * i++, 320);
+			if (!pcfg.railModeVersion)
+				OptionButton.drawExpandedButton("moveSens", string.Format("{0}: {1}/{2}", Lang.getText("movementSensitivity"), g.cfg.movementSensitivity + 1, SensitivityLevels), g.guiWidth / 2, y + dy * i++, 320);
 			OptionButton.drawExpandedButton("turnSens", string.Format("{0}: {1}/{2}", Lang.getText("turnSensitivity"), g.cfg.turnAroundSensitivity + 1, SensitivityLevels), g.guiWidth / 2, y + dy * i++, 320);
 			OptionButton.drawExpandedButton("upDown", Lang.getText("upDownTargetting") + ": " + (g.cfg.allowUpDownTargetting ? g.YES : g.NO), g.guiWidth / 2, y + dy * i++, 320);
 			OptionButton.drawExpandedButton("vibration", Lang.getText("vibration") + ": " + (g.cfg.vibration ? g.YES : g.NO), g.guiWidth / 2, y + dy * i++, 320);
