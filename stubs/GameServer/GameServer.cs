@@ -35,6 +35,9 @@ namespace Stubs
 		public static readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
 		//! What hello answers for wifi play and in-app purchases being offered.
 		public static bool wifiAllowed = true, inAppAllowed = true;
+		//! How far ahead of this machine's clock the server's runs; a status that every request is answered with while set (a test sets them).
+		public static TimeSpan clockOffset;
+		public static int failWith;
 
 		public static string baseAddress { get; private set; }
 		public static bool isRunning { get { return listener != null; } }
@@ -190,7 +193,9 @@ namespace Stubs
 
 		static byte[] answerTo(Request req, string address, out int status)
 		{
-			status = 200;
+			status = failWith == 0 ? 200 : failWith;
+			if (status != 200)
+				return new byte[0];
 			if (req.page == "hello.php")
 				return Encoding.UTF8.GetBytes(hello(req, address));
 			if (req.page.EndsWith("requestAdAndroid.php"))
@@ -220,7 +225,7 @@ namespace Stubs
 
 			StringBuilder sb = new StringBuilder();
 			sb.Append("{onlineID}" + id + "\n");
-			sb.Append("{time}" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\n");
+			sb.Append("{time}" + DateTime.Now.Add(clockOffset).ToString("yyyy-MM-dd HH:mm:ss") + "\n");
 			if (!string.IsNullOrEmpty(country))
 				sb.Append("{country}" + country + "\n");
 			sb.Append("{wifi}" + (wifiAllowed ? 1 : 0) + "\n");

@@ -169,19 +169,17 @@ namespace TordeNo.Networking
 					msg = queue.First.Value;
 				}
 
-				bool done = send(msg, cancelToken);
-				lock (queue)
+				if (send(msg, cancelToken))
 				{
-					if (done)
-					{
+					lock (queue)
 						queue.Remove(msg);
-						retryMilis = FirstRetryMilis;
-					}
-					else if (!cancelToken.IsCancellationRequested)
-					{
-						Monitor.Wait(queue, retryMilis);
-						retryMilis = Math.Min(retryMilis * 2, MaxRetryMilis);
-					}
+					retryMilis = FirstRetryMilis;
+				}
+				else
+				{
+					// new messages don't shorten the wait: only stop() does
+					cancelToken.WaitHandle.WaitOne(retryMilis);
+					retryMilis = Math.Min(retryMilis * 2, MaxRetryMilis);
 				}
 			}
 		}

@@ -63,6 +63,8 @@ namespace Snippets
 			try
 			{
 				Socket mainSocket = (Socket)args.UserToken;
+				if (args.SocketError != SocketError.Success)
+					throw new SocketException((int)args.SocketError);
 				performSyncWork(mainSocket);
 			}
 			catch (Exception e)

@@ -8,7 +8,7 @@ namespace TordeNo
 {
     class TrackerManager
     {
-        static GoogleTracker googleTracker;
+        internal static GoogleTracker googleTracker;
 
         public static void initialize()
         {
