@@ -231,7 +231,7 @@ namespace Snippets
 		 */
 		public static Task<int> unusedAwait()
 		{
-			return new Task<int>(()=>{return 0;});
+			return Task.FromResult(0);
 		}
 
 		//! Sleep a number of miliseconds.

@@ -328,6 +328,7 @@ namespace TordeNo
             if (statusCode != GamesStatusCodes.StatusOk)
             {
                 g.log("Joined Room error");
+                RoomCreated?.Invoke(false);
                 return;
             }
             g.log("Joined room ok");
@@ -374,6 +375,7 @@ namespace TordeNo
             if (statusCode != GamesStatusCodes.StatusOk)
             {
                 g.log("OnRoomCreated error");
+                RoomCreated?.Invoke(false);
                 return;
             }
             g.log("OnRoomCreated OK");

@@ -28,6 +28,7 @@ namespace TordeNo.Menu
             {
                 g.backPressed = false;
                 Sound.playSfx(Sound.back);
+                g.multiplayer.close();
                 g.menuManager.replaceMenu(new MenuWifi());
             }
 

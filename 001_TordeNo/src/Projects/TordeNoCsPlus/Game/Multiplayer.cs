@@ -117,7 +117,7 @@ namespace TordeNo
 
                 if (!p.isMe())
                 {
-                    p.anim = new DorrarenAnimationPlayer(g.model.player);
+                    p.anim = new DorrarenAnimationPlayer(g.model.player ?? g.model.trooper1);
                     p.anim.setAnimation(Anim.Walk, false);
                 }
             }

@@ -60,6 +60,8 @@ namespace TordeNo
             TrophyManager.initialize();
 
             g.img.menuTexture = Tools.safeLoadTexture2D("img/texPacker/menus");
+            g.menuButton = Tools.safeLoadTexture2D("img/menuButton");
+            g.menuMiniButtonOn = Tools.safeLoadTexture2D("img/menuMiniButtonOn");
             MenuGfx.initialize("Content/img/texPacker/menus.xml");
 
             yield return true;

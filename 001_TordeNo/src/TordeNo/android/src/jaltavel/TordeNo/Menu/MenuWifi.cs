@@ -100,6 +100,7 @@ namespace TordeNo.Menu
                     updateMessageShown = true;
                     g.menuManager.back();
                     Tools.asyncMessageBox("", "Same version is required to play wifi. Please update game.");
+                    leaveRoom();
                     g.multiplayer = null;
                 }
                 return;
@@ -269,6 +270,7 @@ namespace TordeNo.Menu
                 g.backPressed = false;
                 g.menuManager.back();
                 Sound.playSfx(Sound.back);
+                leaveRoom();
                 g.multiplayer = null;
                 return;
             }
