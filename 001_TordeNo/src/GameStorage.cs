@@ -77,32 +77,39 @@ namespace TordeNo
 			KMLReader kml = new KMLReader(ms);
 			Player player = null;
 			string header;
-			while(kml.readHeader(out header) == KMLReaderStatus.Ok)
+			try
 			{
-				switch(header)
+				while(kml.readHeader(out header) == KMLReaderStatus.Ok)
 				{
-				case "partida":
-					Partida partida = (Partida)kml.readSerializedProperty(typeof(Partida));
-					if(partida == null)
-						return false;
-					g.partida = partida;
-					g.game.loadLevel();
-					break;
-				case "player":
-					player = (Player)kml.readSerializedProperty(typeof(Player));
-					break;
-				case "level":
-					kml.readString();
-					if(!g.level.loadTombstone(kml))
-						return false;
-					break;
-				case "rsdata":
-					Control.loadTombstoneRailShooter(kml);
-					break;
-				default:
-					kml.skip();
-					break;
+					switch(header)
+					{
+					case "partida":
+						Partida partida = (Partida)kml.readSerializedProperty(typeof(Partida));
+						if(partida == null)
+							return false;
+						g.partida = partida;
+						g.game.loadLevel();
+						break;
+					case "player":
+						player = (Player)kml.readSerializedProperty(typeof(Player));
+						break;
+					case "level":
+						kml.readString();
+						if(!g.level.loadTombstone(kml))
+							return false;
+						break;
+					case "rsdata":
+						Control.loadTombstoneRailShooter(kml);
+						break;
+					default:
+						kml.skip();
+						break;
+					}
 				}
+			}
+			catch(System.Exception)
+			{
+				return false;	// a damaged tombstone is not resumed
 			}
 			if(player == null)
 				return false;

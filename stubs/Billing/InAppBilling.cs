@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.InAppBilling (Google Play in-app billing): answers unpaid. The products asked for are
-// listed, nothing is owned and every purchase ends cancelled by the user; only a test's own call
+// listed, nothing is owned and every purchase ends cancelled by the user (the store's purchase screen answers
+// the activity Result.Canceled, kept in lastPurchaseResult); only a test's own call
 // (InAppBillingServiceConnection.testSetPurchased) sets a purchase as owned.
 using System;
 using System.Collections.Generic;
@@ -39,14 +40,16 @@ namespace Xamarin.InAppBilling
 		public event Action OnDisconnected { add {} remove {} }
 
 		public InAppBillingHandler BillingHandler { get; private set; }
+		readonly Activity activity;
 
 		public InAppBillingServiceConnection(Activity activity, string publicKey)
 		{
+			this.activity = activity;
 		}
 
 		public void Connect()
 		{
-			BillingHandler = new InAppBillingHandler(owned);
+			BillingHandler = new InAppBillingHandler(owned, activity);
 			OnConnected?.Invoke();
 		}
 
@@ -58,15 +61,22 @@ namespace Xamarin.InAppBilling
 
 	public class InAppBillingHandler
 	{
+		//! The request code of the store's purchase screen.
+		public const int PurchaseRequestCode = 1001;
+		//! What the store's purchase screen answered last, once the activity passed it on (HandleActivityResult).
+		public static Result? lastPurchaseResult;
+
 		readonly List<string> owned;
+		readonly Activity activity;
 
 		//! No purchase, nor purchase error, is ever reported: the user cancels every one.
 		public event Action<int, Purchase, string, string> OnProductPurchased { add {} remove {} }
 		public event Action<int, string> OnProductPurchasedError { add {} remove {} }
 
-		internal InAppBillingHandler(List<string> owned)
+		internal InAppBillingHandler(List<string> owned, Activity activity)
 		{
 			this.owned = owned;
+			this.activity = activity;
 		}
 
 		public Task<IList<Product>> QueryInventoryAsync(IList<string> skuList, string itemType)
@@ -81,13 +91,16 @@ namespace Xamarin.InAppBilling
 				return owned.Select(id => new Purchase { ProductId = id }).ToList();
 		}
 
-		//! The user cancels: nothing is bought.
+		//! The store's purchase screen opens and the user cancels: nothing is bought.
 		public void BuyProduct(Product product)
 		{
+			activity.StartActivityForResult(new Intent(), PurchaseRequestCode);
 		}
 
 		public void HandleActivityResult(int requestCode, Result resultCode, Intent data)
 		{
+			if(requestCode == PurchaseRequestCode)
+				lastPurchaseResult = resultCode;
 		}
 
 		public bool ConsumePurchase(Purchase purchase)

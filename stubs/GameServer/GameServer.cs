@@ -31,7 +31,7 @@ namespace Stubs
 
 		//! The country that hello answers for a client's address (the real server looks it up); none unless a test sets one.
 		public static readonly Dictionary<string, string> countryByAddress = new Dictionary<string, string>();
-		//! Files served for downloads, by path; any other path that is no .php page is not found.
+		//! Files and pages served, by path; any other .php page answers empty, any other path is not found.
 		public static readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
 		//! What hello answers for wifi play and in-app purchases being offered.
 		public static bool wifiAllowed = true, inAppAllowed = true;
@@ -202,7 +202,7 @@ namespace Stubs
 				return Encoding.UTF8.GetBytes("{id}-1\n");	// no ad to serve
 			byte[] data = null;
 			lock (files)
-				if (req.page.EndsWith(".php") || files.TryGetValue(req.page, out data))
+				if (files.TryGetValue(req.page, out data) || req.page.EndsWith(".php"))
 					return data ?? new byte[0];
 			status = 404;
 			return new byte[0];

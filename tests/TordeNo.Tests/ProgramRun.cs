@@ -77,6 +77,7 @@ namespace TordeNo.Tests
 			});
 			g.activity = null;
 			XNAMain.instance = null;
+			Snippets.MenuGenerator.RtUpdate(out string leftover);
 			watcher.Start();
 			try
 			{

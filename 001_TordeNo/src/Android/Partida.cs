@@ -12,6 +12,7 @@ namespace TordeNo
 		public IngameMenuType ingameMenu;
 		public bool pauseMode;
 		public bool exitingLevel;
+		[System.Xml.Serialization.XmlIgnore]
 		public StairsObject exitObject;
 		public VisibleMapData visibilityData = new VisibleMapData();
 		public bool showSecrets;

@@ -263,7 +263,7 @@ namespace Snippets {
 		}
 
 		public static void rateGame(string appID = "") {
-			var uri = Android.Net.Uri.Parse("market://details?id="+TordeNo.g.androidPackageName);
+			var uri = Android.Net.Uri.Parse("market://details?id="+TordeNo.g.activity.PackageName);
 			var intent = new Intent(Intent.ActionView, uri);
 			TordeNo.g.activity.StartActivity(intent);
 		}

@@ -322,8 +322,6 @@ namespace TordeNo
             currentDelayTime += (float)g.tordeNoTime.secondsThisFrame;
             if (currentDelayTime >= maxMaxMaxDelay)
             {
-                currentDelayTime = 0;
-
                 return true;
             }
 

@@ -47,7 +47,6 @@ namespace Android.App
 			catch
 			{
 				// An exception that reaches the system ends the app, as on the phone.
-				runningGame()?.Dispose();
 				running.Clear();
 				lock(pendingStarts)
 					pendingStarts.Clear();

@@ -27,6 +27,11 @@ namespace TordeNo.Menu
 				{
 					Sound.playSfx(Sound.accept);
 					int nLevel = cpp.atoi(retVal.Substring(5));
+					if (!FileIO.contentFileExists(string.Format("maps/{0:000}/{1}.zmp", g.partida.nCity, nLevel)))
+					{
+						g.menuManager.addMenu(new MenuPopups(MenuPopupType.LevelNotDoneYet));
+						return;
+					}
 					g.partida.nLevel = nLevel;
 					if (g.inAppManager.isAvailable)
 					{
@@ -119,6 +124,7 @@ namespace TordeNo.Menu
 					TordeNo.g.menuFont.print(TordeNo.g.spriteBatch, x - 92, y + dy * fila + 13, colMask, PrintFlags.RightAlign | PrintFlags.Middle);
 				}
 			}
+			TordeNo.g.menuFont.setDefaultColor(Color.White);
 
 		}
 

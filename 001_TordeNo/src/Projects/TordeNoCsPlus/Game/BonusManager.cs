@@ -42,7 +42,7 @@ namespace TordeNo
 
                 if (g.cfg.tutorialPassed && diff.TotalHours > 4)
                 {
-                    if (DateTime.Now.Day != lastLoginTime.Day)
+                    if (DateTime.Now.Date != lastLoginTime.Date)
                     {
                         g.menuManager.addMenu(new MenuPopups(MenuPopupType.CashLoginBonus));
                         g.cfg.cashBonus ++;

@@ -667,7 +667,7 @@ namespace TordeNo
             }
             else
             {
-                nextLevel = true;
+                nextLevel = FileIO.contentFileExists(string.Format("maps/{0:000}/{1}.zmp", g.partida.nCity, g.partida.nLevel + 1));
             }
             
 

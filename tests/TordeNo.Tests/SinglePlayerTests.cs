@@ -1,0 +1,233 @@
+using System;
+using System.Linq;
+using Microsoft.Xna.Framework;
+using Snippets;
+using TordeNo.Menu;
+using Xunit;
+
+namespace TordeNo.Tests
+{
+	public class SinglePlayerTests
+	{
+		//! Each frame in the menus, picks the option named for the menu on top (popups by their option id).
+		static void pick(string popupOption = "whatever", int level = 0)
+		{
+			if(g.status != FSMStatus.FSM_MENU)
+				return;
+			object m = g.menuManager.getCurrentMenu();
+			if(m is MenuPopups) { MenuGenerator.setForcedNextOptionIfAvailable("hardControl"); MenuGenerator.setForcedNextOptionIfAvailable(popupOption); }
+			if(m is MenuMain) MenuGenerator.setForcedNextOptionIfAvailable("play");
+			if(m is MenuCities) MenuGenerator.setForcedNextOptionIfAvailable("city0");
+			if(m is MenuLevel) MenuGenerator.setForcedNextOptionIfAvailable("level" + level);
+			if(m is MenuPreStart) MenuGenerator.setForcedNextOptionIfAvailable("start");
+		}
+
+		static GenericEnemy[] liveEnemies()
+		{
+			return g.level.enemyList.Where(e => e != null && e.hp > 0 && !(e is HostageEnemy)).ToArray();
+		}
+
+		//! Kills what is left and rides the rails to the stairs.
+		static void rideToTheExit()
+		{
+			foreach(GenericEnemy e in liveEnemies())
+				e.receiveDamage(e.position, g.player, 1000);
+			if(Control.railSpeed == 0)
+				Control.railSpeed = 1;
+		}
+
+		static bool playing(int frames, ref int count)
+		{
+			return g.status == FSMStatus.FSM_PLAYING && ++count > frames;
+		}
+
+		[Fact]
+		public void PlayFromTheMainMenuLoadsTheFirstShippedLevel()
+		{
+			ProgramRun.clearStorage();
+			int frames = 0;
+			Assert.True(ProgramRun.run(() => playing(30, ref frames), step: () => pick()));
+			Assert.Equal(0, g.partida.nCity);
+			Assert.Equal(0, g.partida.nLevel);
+			Assert.Equal(new Vector2(1.5f, 2.5f), g.level.startPosition);
+			Assert.Equal(3, g.level.nEnemies);
+			Assert.Equal(4, g.level.pathList[0].nodeList.Length);
+			Assert.Contains(g.level.objectList, o => o is StairsObject);
+			Assert.True(Cell.IsWall(g.level.getCellAt(0, 0)));
+			Assert.False(Cell.IsWall(g.level.getCellAt(1, 1)));
+		}
+
+		[Fact]
+		public void AnEnemyShotUntilItDiesCountsAKill()
+		{
+			ProgramRun.clearStorage();
+			GenericEnemy target = null;
+			Assert.True(ProgramRun.run(() => target != null && target.getStatus() == EnemyStatus.Dead, 60, () =>
+			{
+				pick();
+				if(g.status != FSMStatus.FSM_PLAYING)
+					return;
+				target = target ?? liveEnemies()[0];
+				Vector2 aim = target.position - g.player.position;
+				aim.Normalize();
+				g.player.direction = aim;
+				WeaponManager.fireWeapon();
+			}));
+			Assert.Equal(1, g.partida.nKills);
+			Assert.Equal(0, target.hp);
+		}
+
+		[Fact]
+		public void TheLevelWonSavesItsStarsAndUnlocksTheNext()
+		{
+			ProgramRun.clearStorage();
+			Assert.True(ProgramRun.run(() => g.status == FSMStatus.FSM_PLAYING && g.partida.ingameMenu == IngameMenuType.ReportMode, 90, () =>
+			{
+				pick();
+				if(g.status == FSMStatus.FSM_PLAYING)
+					rideToTheExit();
+			}));
+			Assert.Equal(5f, g.partida.finalStarScore);
+			Assert.False(GameStorage.isTombstoneAvailable());
+			Assert.False(g.level.objectList.First(o => o is MoneyObject).visible);
+
+			// the next run finds level 1 open on MenuLevel and starts it
+			Assert.True(ProgramRun.run(() => g.status == FSMStatus.FSM_PLAYING && g.partida.nLevel == 1, 60, () => pick(level: 1)));
+			CityProgress cp = g.progress.getCityProgress(g.partida.dificultat, 0);
+			Assert.Equal(5f, cp.stars[0]);
+			Assert.False(cp.isLevelLocked(1));
+			Assert.True(cp.isLevelLocked(2));
+			Assert.Equal(10, g.cfg.maxLevelReached);
+		}
+
+		[Fact]
+		public void ATombstoneResumesTheLevelWhereItWasLeft()
+		{
+			ProgramRun.clearStorage();
+			int frames = 0;
+			Vector2 position = default;
+			ProgramRun.run(() => playing(60, ref frames), 60, () =>
+			{
+				pick();
+				Control.railSpeed = 1;
+				if(frames == 60)
+				{
+					g.player.hp = 42;
+					g.mainFSM.OnDeactivated();
+					position = g.player.position;
+				}
+			});
+			Assert.True(GameStorage.isTombstoneAvailable());
+			Assert.True(position.X > g.level.startPosition.X);
+
+			frames = 0;
+			Assert.True(ProgramRun.run(() => playing(1, ref frames), 60, () => pick("continueTombstone")));
+			Assert.Equal(position, g.player.position);
+			Assert.Equal(42, g.player.hp);
+
+		}
+
+		[Fact]
+		public void TheIngameMenuPausesResumesAndQuitsToTheMainMenu()
+		{
+			ProgramRun.clearStorage();
+			int frames = 0;
+			bool resumed = false;
+			Assert.True(ProgramRun.run(() => resumed && g.status == FSMStatus.FSM_MENU && g.menuManager.getCurrentMenu() is MenuMain, 60, () =>
+			{
+				if(!playing(10, ref frames))
+				{
+					pick();
+					return;
+				}
+				if(g.partida.ingameMenu == IngameMenuType.None)
+					g.backPressed = true;
+				else
+					MenuGenerator.setForcedNextOptionIfAvailable(resumed ? "exit" : "closeMenu");
+				resumed |= frames > 12 && g.partida.ingameMenu == IngameMenuType.None;
+			}));
+		}
+
+		[Fact]
+		public void WhenHealthIsGoneTheDeadMenuRestartsTheLevel()
+		{
+			ProgramRun.clearStorage();
+			bool died = false;
+			Assert.True(ProgramRun.run(() => died && g.player.hp > 0, 60, () =>
+			{
+				pick();
+				if(g.status != FSMStatus.FSM_PLAYING)
+					return;
+				if(!died)
+					g.player.receiveDamage(g.player.position, liveEnemies()[0], 100000);
+				died |= g.player.hp <= 0;
+				MenuGenerator.setForcedNextOptionIfAvailable("restart");
+			}));
+			Assert.Equal(g.level.startPosition, g.player.position);
+			Assert.Equal(3, liveEnemies().Length);
+		}
+
+		[Fact]
+		public void ACityWithoutMapsIsNotOpenedAndABrokenTombstoneFallsBackToTheCities()
+		{
+			ProgramRun.clearStorage();
+			Assert.True(ProgramRun.run(() => g.status == FSMStatus.FSM_MENU && g.menuManager.getCurrentMenu() is MenuMain, step: () => pick("hardControl")));
+			Assert.False(new Level().loadMap("maps/001/0.zmp"));
+			FileIO.writeLocalFile("tombstone.kml", new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes("{partida}broken\n")));
+
+			bool sawCities = false;
+			Assert.True(ProgramRun.run(() => sawCities && g.menuManager.getCurrentMenu() is MenuPopups, 60, () =>
+			{
+				object m = g.menuManager.getCurrentMenu();
+				if(m is MenuMain)
+					MenuGenerator.setForcedNextOptionIfAvailable("play");
+				if(m is MenuPopups)
+					MenuGenerator.setForcedNextOptionIfAvailable("continueTombstone");
+				if(m is MenuCities)
+				{
+					sawCities = true;
+					MenuGenerator.setForcedNextOptionIfAvailable("city1");
+				}
+			}));
+			Assert.Equal(FSMStatus.FSM_MENU, g.status);
+		}
+
+		[Fact]
+		public void TheLastShippedLevelWonWithItsHostageSafeGivesFullStarsAndNoNextLevel()
+		{
+			ProgramRun.clearStorage();
+			int reportFrames = 0;
+			Assert.True(ProgramRun.run(() => g.partida.ingameMenu == IngameMenuType.ReportMode && ++reportFrames > 30, 90, () =>
+			{
+				pick("hardControl");
+				if(g.status == FSMStatus.FSM_MENU && g.menuManager.getCurrentMenu() is MenuMain)
+				{
+					g.partida.nLevel = 1;
+					g.game.loadLevel();
+					g.mainFSM.initPlay();
+				}
+				if(g.status != FSMStatus.FSM_PLAYING)
+					return;
+				rideToTheExit();
+				MenuGenerator.setForcedNextOptionIfAvailable("nextLevel");
+			}));
+			Assert.Equal(FSMStatus.FSM_PLAYING, g.status);
+			Assert.Equal(1, g.partida.rescued);
+			Assert.Equal(5f, g.partida.finalStarScore);
+		}
+
+		[Fact]
+		public void ALevelOpensOnceThePreviousOneHasStars()
+		{
+			g.cfg = new GameConfig();
+			CityProgress cp = new CityProgress();
+			Assert.False(cp.isLevelLocked(0));
+			Assert.True(cp.isLevelLocked(1));
+			cp.stars[0] = 0.5f;
+			Assert.False(cp.isLevelLocked(1));
+			Assert.True(cp.isLevelLocked(2));
+			cp.stars[5] = 5;
+			Assert.True(cp.isLevelLocked(6));
+		}
+	}
+}
