@@ -95,7 +95,7 @@ namespace TordeNo
 		public static GameTextures tex = new GameTextures();
 		public static MenuImages img = new MenuImages();
 		public static GameModels model = new GameModels();
-		public static KFont4 defaultFont, menuFont, ingameFont, ingameBigFont, smallFont;
+		public static KFont4 defaultFont, menuFont, ingameFont, ingameBigFont;
 		public static Song currentSong;
 		public static Texture2D menuButton, menuMiniButtonOn;
 		public static string yes, no, YES, NO;
