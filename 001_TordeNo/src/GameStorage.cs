@@ -87,8 +87,9 @@ namespace TordeNo
 						Partida partida = (Partida)kml.readSerializedProperty(typeof(Partida));
 						if(partida == null)
 							return false;
+						g.partida = new Partida { dificultat = partida.dificultat, nCity = partida.nCity, nLevel = partida.nLevel, onlineGame = partida.onlineGame };
+						g.game.loadLevel();	// starts the level afresh; the saved counters and menu go back on it
 						g.partida = partida;
-						g.game.loadLevel();
 						break;
 					case "player":
 						player = (Player)kml.readSerializedProperty(typeof(Player));

@@ -106,6 +106,7 @@ namespace TordeNo.Tests
 			ProgramRun.clearStorage();
 			int frames = 0;
 			Vector2 position = default;
+			Partida left = null;
 			ProgramRun.run(() => playing(60, ref frames), 60, () =>
 			{
 				pick();
@@ -113,18 +114,24 @@ namespace TordeNo.Tests
 				if(frames == 60)
 				{
 					g.player.hp = 42;
+					g.partida.coins = 1;
+					g.partida.nKills = 2;
+					g.partida.rescued = 1;
 					g.mainFSM.OnDeactivated();
 					position = g.player.position;
+					left = g.partida;
 				}
 			});
 			Assert.True(GameStorage.isTombstoneAvailable());
 			Assert.True(position.X > g.level.startPosition.X);
+			Assert.True(left.totalMilis > 0);
 
 			frames = 0;
 			Assert.True(ProgramRun.run(() => playing(1, ref frames), 60, () => pick("continueTombstone")));
 			Assert.Equal(position, g.player.position);
 			Assert.Equal(42, g.player.hp);
-
+			Assert.Equal((1, 2, 1, left.totalMilis, IngameMenuType.MainMenu),
+				(g.partida.coins, g.partida.nKills, g.partida.rescued, g.partida.totalMilis, g.partida.ingameMenu));
 		}
 
 		[Fact]
