@@ -49,6 +49,8 @@ namespace TordeNo
 		//! The game being played, so that it can be resumed where it was left.
 		public static void saveTombstone()
 		{
+			if(g.partida.onlineGame)
+				return;	// a game with other players is not resumed alone
 			KMLWriter kml = new KMLWriter();
 			kml.writeSerializedProperty("partida", g.partida);
 			kml.writeSerializedProperty("player", g.player);

@@ -103,13 +103,15 @@ namespace TordeNo.Tests
 				{
 					lastKA = g.tordeNoTime.totalMilis;
 					peer.sendUnreliableMessage(kml("a", "KA", "v", 0, "uid", peerId, "nm", "Peer"));
-					if(peerSawMe && g.multiplayer.getPlayerById(peerId)?.name == "Peer")
+					if(peerSawMe && g.multiplayer.getPlayerById(peerId)?.name == "Peer" && g.multiplayer.getActivePlayerCount() == 2)
 					{
-						peerRoom.drop = 1;
-						peer.sendReliableMessage(kml("a", "start", "lv", 1, "gt", 8, "uid", peerId), g.cfg.onlineID);
+						peerRoom.drop = 1;    // the peer's confirmation of the start is lost: it is sent again
+						MenuGenerator.setForcedNextOptionIfAvailable("startBtn");
 						phase = 2;
 					}
 				}
+				if(phase == 2 && g.status == FSMStatus.FSM_PLAYING && g.online.totalGameTime > 8)
+					g.online.totalGameTime = 8;    // a short game
 				if(phase >= 2 && g.status == FSMStatus.FSM_PLAYING && g.partida.ingameMenu == IngameMenuType.None)
 				{
 					// The peer's status each frame: standing in front of me, with 80 hp.
@@ -140,7 +142,7 @@ namespace TordeNo.Tests
 			Assert.Equal(4, phase);
 			Assert.True(g.menuManager.getCurrentMenu() is MenuWifiEndGame);
 			Assert.True(g.partida.onlineGame);
-			Assert.Equal(1, g.partida.nLevel);
+			Assert.True(FileIO.contentFileExists(string.Format("maps/{0:000}/{1}.zmp", g.partida.nCity, g.partida.nLevel)));
 			MPPlayer other = g.multiplayer.getPlayerById(peerId);
 			Assert.Equal(80f, other.hp);
 			Assert.Equal(15f, damageToPeer);

@@ -52,6 +52,9 @@ namespace TordeNo
         // Called When the game is ready
         public event System.Action<IRoom> RoomReady;
 
+        // Called when the room's peers change
+        public event System.Action<IRoom> PlayerListChanged;
+
         // Called When a player leaves game
         public event System.Action<string> PlayerLeft;
 
@@ -75,6 +78,7 @@ namespace TordeNo
             RoomCreated = null;
             WaitingRoomResult = null;
             RoomReady = null;
+            PlayerListChanged = null;
             PlayerLeft = null;
             myParticipantId = null;
             Deactivated = null;
@@ -426,12 +430,14 @@ namespace TordeNo
         public void OnPeerJoined(IRoom room, IList<string> participantIds)
         {
             g.log("OnPeerJoined");
+            PlayerListChanged?.Invoke(room);
         }
 
         // Called when a peer leaves
         public void OnPeerLeft(IRoom room, IList<string> participantIds)
         {
             g.log("OnPeerLeft");
+            PlayerListChanged?.Invoke(room);
 
             foreach(string pi in participantIds)
             {
@@ -443,12 +449,14 @@ namespace TordeNo
         public void OnPeersConnected(IRoom room, IList<string> participantIds)
         {
             g.log("OnPeersConnected");
+            PlayerListChanged?.Invoke(room);
         }
 
         // Called when some peer disconnects
         public void OnPeersDisconnected(IRoom room, IList<string> participantIds)
         {
             g.log("OnPeersDisconnected");
+            PlayerListChanged?.Invoke(room);
         }
 
         // Called when we get disconnected from the room
@@ -474,6 +482,7 @@ namespace TordeNo
         public void OnConnectedToRoom(IRoom room)
         {
             g.log("OnConnectedToRoom");
+            PlayerListChanged?.Invoke(room);
         }
         public void OnP2PConnected(string participantId)
         {

@@ -1,4 +1,5 @@
-// Stand-in for Android's Settings.Secure: ANDROID_ID is a fixed id made from this machine and user.
+// Stand-in for Android's Settings.Secure: ANDROID_ID is a fixed id made from this machine and the
+// user's home folder (the phone's storage), so each HOME is a device of its own.
 using System;
 using System.Security.Cryptography;
 using System.Text;
@@ -16,7 +17,7 @@ namespace Android.Provider
 			{
 				if(name != AndroidId)
 					return null;
-				byte[] hash = SHA256.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName));
+				byte[] hash = SHA256.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.GetFolderPath(Environment.SpecialFolder.UserProfile)));
 				return Convert.ToHexString(hash, 0, 8).ToLowerInvariant();
 			}
 		}

@@ -29,13 +29,13 @@ namespace TordeNo.Menu
         void addListeners()
         {
             g.online.server.RoomCreated += OnRoomCreated;
-            g.online.server.RoomReady += OnPlayerListChanged;
+            g.online.server.PlayerListChanged += OnPlayerListChanged;
         }
 
         void removeListeners()
         {
             g.online.server.RoomCreated -= OnRoomCreated;
-            g.online.server.RoomReady -= OnPlayerListChanged;
+            g.online.server.PlayerListChanged -= OnPlayerListChanged;
         }
 
         void OnRoomCreated(bool success)

@@ -174,7 +174,10 @@ namespace TordeNo
             KMLWriter kml = new KMLWriter();
 
             kml.writeProperty("a", "start");
-            int level = cpp.randBetween(0, 36);
+            int level;
+            do
+                level = cpp.randBetween(0, 36);
+            while (!FileIO.contentFileExists(string.Format("maps/{0:000}/{1}.zmp", level / 6, level % 6)));    // only levels whose map ships
             kml.writeProperty("lv", level);
             kml.writeProperty("gt", g.online.totalGameTime);
 
