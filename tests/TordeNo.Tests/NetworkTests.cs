@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using Snippets;
@@ -113,7 +114,8 @@ namespace TordeNo.Tests
 			g.playerLog = new BDLog(sendPlayerLog);
 			TrackerManager.trackEvent("rate", "yes", "");
 			g.playerLog.flush();
-			Assert.Contains(TrackerManager.googleTracker.events, e => e[0] == "rate" && e[1] == "yes");
+			GoogleTracker tracker = (GoogleTracker)typeof(TrackerManager).GetField("googleTracker", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			Assert.Contains(tracker.events, e => e[0] == "rate" && e[1] == "yes");
 			Assert.True(waitFor(() => sent("bd.php").Any(r => r.bodyText.Contains("{a}rate\n\t{b}yes"))));
 		}
 

@@ -17,6 +17,7 @@ namespace TordeNo
 		public string firstInstalledVersionFullVersion;
 		public int sessions;
 		public bool tutorialPassed;
+		public bool firstGame = true;
 		public bool playedFirstOnlineGame;
 		public int bdOrder;
 		public bool bdBlockUsed;

@@ -93,7 +93,7 @@ namespace TordeNo.Menu
 					break;
 				case "ok":
 					Sound.playSfx(Sound.accept);
-					g.cfg.tutorialPassed = true;
+					g.cfg.firstGame = false;
 					TrackerManager.trackEvent("changeDif", "ok", "newdif "+g.partida.dificultat);
 					continueLevel();
 					break;

@@ -123,11 +123,20 @@ namespace TordeNo
         DateTime lastSent;
         private void sendStatusToRoom()
         {
+#if BRICK_BREAKER
+            OnlineLevelMap olm = g.online.me.levelMap;
+            olm.buildBitfield(g.partida.level, g.brickContainer);
+            
+
+#endif
             KMLWriter msg = new KMLWriter();
             msg.writeProperty("a", "id");
             msg.writeProperty("lv", g.partida.level);
             msg.writeProperty("tm", getTimeLeft());
             msg.writeProperty("sc", g.partida.score);
+#if BRICK_BREAKER
+            msg.writeBinaryProperty("st", olm.bitfield);
+#endif
             if (g.online.wifiGame)
                 msg.writeProperty("id", g.anonymousUserId);
 
@@ -139,13 +148,23 @@ namespace TordeNo
             KMLTree kt = KMLTree.createKMLTree(msg.message);
             if (kt.getString("a", null) == "id")
             {
+#if BRICK_BREAKER
+                byte[] bitWiseLevel = kt.getBytes("st");
+#endif
                 int playerLevel = kt.getInt("lv", -1);
+#if BRICK_BREAKER
+                if (bitWiseLevel == null)
+                    return;
+#endif
                 if (g.online.levelList == null || Array.IndexOf(g.online.levelList, playerLevel) < 0)
                     return;
                 OnlinePlayer oPlayer = getPlayerById(msg.sender);
                 if (oPlayer == null)
                     return;
 
+#if BRICK_BREAKER
+                oPlayer.levelMap.setBitfield(playerLevel, bitWiseLevel);
+#endif
                 oPlayer.score = kt.getInt("sc", -1);
                 oPlayer.timeLeft = kt.getFloat("tm", 0);
             }

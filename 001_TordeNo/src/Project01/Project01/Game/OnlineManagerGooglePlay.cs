@@ -1,6 +1,7 @@
 using Snippets;
 using TordeNo.Menu;
 
+#if __ANDROID__
 namespace TordeNo
 {
     class OnlineManagerGooglePlay : OnlineManager
@@ -68,3 +69,4 @@ namespace TordeNo
         }
     }
 }
+#endif

@@ -16,6 +16,10 @@ namespace TordeNo
         public string name;
         public int score;
         public float timeLeft;
+#if BRICK_BREAKER
+        public RenderTarget2D renderTarget;
+        public OnlineLevelMap levelMap;
+#endif
         public string platform;
         public int lastComms;
 
@@ -37,6 +41,20 @@ namespace TordeNo
         }
 
 
+
+#if BRICK_BREAKER
+        public OnlinePlayer()
+        {
+            levelMap = new OnlineLevelMap();
+        }
+
+        public void updateRenderTarget()
+        {
+            if (renderTarget == null)
+                renderTarget = new RenderTarget2D(g.GraphicsDevice, 44, 64);
+            levelMap.render(renderTarget);
+        }
+#endif
 
     }
 }

@@ -8,7 +8,7 @@ namespace TordeNo
 {
     class TrackerManager
     {
-        internal static GoogleTracker googleTracker;
+        static GoogleTracker googleTracker;
 
         public static void initialize()
         {

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using Snippets;
+#if __ANDROID__
 using System.Net;
+#endif
 
 
 namespace TordeNo.Networking
