@@ -29,7 +29,7 @@ namespace Xamarin.InAppBilling
 		static readonly List<string> owned = new List<string>();
 
 		//! For tests only: the store reports productId as owned from now on.
-		public static void testSetPurchased(string productId)
+		internal static void testSetPurchased(string productId)
 		{
 			lock(owned)
 				owned.Add(productId);

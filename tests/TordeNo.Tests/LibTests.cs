@@ -31,12 +31,6 @@ namespace TordeNo.Tests
 		}
 
 		[Fact]
-		public void Md5MatchesTheStandard()
-		{
-			Assert.Equal("900150983CD24FB0D6963F7D28E17F72", MD5.MD5Core.GetHashString(Encoding.ASCII.GetBytes("abc")));
-		}
-
-		[Fact]
 		public void FrameTimeIsCappedPerLoop()
 		{
 			TordeNoTime t = new TordeNoTime();

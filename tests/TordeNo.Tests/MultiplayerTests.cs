@@ -69,8 +69,8 @@ namespace TordeNo.Tests
 		[Fact]
 		public void WifiRoomsOnLoopbackSeeEachOtherAndPlayATimedGame()
 		{
-			// The game loop runs here as in the program, without xunit's context: the rooms' sends are async void
-			// methods that await cpp.unusedAwait(), a task never started, which xunit would wait for.
+			// The game loop runs here as in the program, without xunit's context: the rooms' sends and receive loops
+			// are async void methods, which xunit's context would track and wait for until the rooms close.
 			SynchronizationContext.SetSynchronizationContext(null);
 			// The other device is a second Multiplayer room on the code's port, driven by this test.
 			Multiplayer peer = null;

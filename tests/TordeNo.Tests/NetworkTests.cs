@@ -96,11 +96,6 @@ namespace TordeNo.Tests
 			Assert.True(waitFor(() => sent("player.php").Any(r => r.bodyText.Contains("{n}ana"))));
 		}
 
-		static void sendPlayerLog(KMLWriter kml)
-		{
-			NetThread.addMessageToRequestQueue("bd.php", "BD", kml, NetFlags.IsImportant);
-		}
-
 		//! Waits until a message queued after the others has arrived (they are sent in order).
 		static void waitForAllSent()
 		{
@@ -108,10 +103,21 @@ namespace TordeNo.Tests
 			Assert.True(waitFor(() => GameServer.received().Any(r => r.bodyText.Contains("{msg}last"))));
 		}
 
+		//! Runs the program to its menu, so that g.playerLog is the one its initialisation creates;
+		//! what the run sent is delivered and forgotten.
+		static void runToMenu()
+		{
+			ProgramRun.clearStorage();
+			Assert.True(ProgramRun.run(() => g.status == FSMStatus.FSM_MENU));
+			g.playerLog.flush();
+			waitForAllSent();
+			GameServer.clearReceived();
+		}
+
 		[Fact]
 		public void TrackerEventIsRecordedAndGoesToThePlayerLog()
 		{
-			g.playerLog = new BDLog(sendPlayerLog);
+			runToMenu();
 			TrackerManager.trackEvent("rate", "yes", "");
 			g.playerLog.flush();
 			GoogleTracker tracker = (GoogleTracker)typeof(TrackerManager).GetField("googleTracker", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
@@ -122,17 +128,17 @@ namespace TordeNo.Tests
 		[Fact]
 		public void PlayerLogSendsFullBlocksInOrderAndNothingWhenEmpty()
 		{
-			g.cfg = new GameConfig();
-			BDLog log = new BDLog(sendPlayerLog);
+			runToMenu();
+			int od = g.cfg.bdOrder;
 			for(int i = 0; i < 100; i++)
-				log.addToLog("shot", i);
-			log.flush();
-			log.flush();
+				g.playerLog.addToLog("shot", i);
+			g.playerLog.flush();
+			g.playerLog.flush();
 			waitForAllSent();
 			GameServer.Request[] blocks = sent("bd.php");
 			Assert.Equal(2, blocks.Length);
-			Assert.Contains("{od}0", blocks[0].bodyText);
-			Assert.Contains("{od}1", blocks[1].bodyText);
+			Assert.Contains("{od}" + od + "\n", blocks[0].bodyText);
+			Assert.Contains("{od}" + (od + 1) + "\n", blocks[1].bodyText);
 			Assert.Contains("{b}99", blocks[1].bodyText);
 		}
 

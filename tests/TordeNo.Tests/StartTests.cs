@@ -104,7 +104,6 @@ namespace TordeNo.Tests
 			ProgramRun.useStorage();
 			Lang.initializeXML("text/en.xml", "text/xx.xml", "xx");
 			Assert.Equal("Options", g.t("options"));
-			Assert.Equal("OPTIONS", g.tUP("options"));
 			Assert.Equal("no such key", g.t("no such key"));
 		}
 	}

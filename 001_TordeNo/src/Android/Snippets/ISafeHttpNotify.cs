@@ -1,7 +1,7 @@
 namespace Snippets
 {
-	public interface ISafeHttpNotify
-	{
-		void safeHttpNotify(string url);
-	}
+    public interface ISafeHttpNotify
+    {
+        void safeHttpNotify(string url);
+    }
 }

@@ -38,8 +38,7 @@ namespace Snippets
 		VCentered = Middle,
 		VCenter = Middle,
 		CenterY = Middle,
-		LastScaleAfterFlag = Scale,
-		IngameFontFlags = Scale
+		LastScaleAfterFlag = Scale
 	}
 
 	public enum DorrarenModelFlags

@@ -1,16 +1,16 @@
 namespace TordeNo.Menu
 {
-	public enum MenuPopupType
-	{
-		InAppPurchaseMoney,
-		TotalScore,
-		MoreStarsNeeded,
-		LevelNotDoneYet,
-		PlayTombstone,
-		OnlineTemporal,
-		RateUs,
-		CashLoginBonus,
-		History0,
-		UpDownRequest
-	}
+    public enum MenuPopupType
+    {
+        InAppPurchaseMoney,
+        TotalScore,
+        MoreStarsNeeded,
+        LevelNotDoneYet,
+        PlayTombstone,
+        OnlineTemporal,
+        RateUs,
+        CashLoginBonus,
+        History0,
+        UpDownRequest
+    }
 }

@@ -3,30 +3,19 @@ using Snippets;
 
 namespace TordeNo
 {
-	//! The in-game textures that ThreadLoading loads.
-	class GameTextures
-	{
-		public Texture2D itemTex;
-		public Texture2D weaponsTex;
-		public Texture2D particlesTex;
-		public Texture2D explosion1Tex;
-		public TexturePack explosion1TexPack;
-		public Texture2D stickersTex;
-		public Texture2D shadowTex;
-		public Texture2D[] zombieTextures;
-		public Texture2D[] mummyTextures;
-		public GenericBatchedGameTexture[] floorCeilTexture;
-		public GenericBatchedGameTexture[] wallTexture;
-		public InAppTextures inapp = new InAppTextures();
-
-		//! The pictures of the in-app offer (DiamondTools).
-		public class InAppTextures
-		{
-			public Texture2D fondo;
-			public Texture2D getMore1;
-			public Texture2D getMore2;
-			public Texture2D t25x;
-			public Texture2D t50x;
-		}
-	}
+    //! The in-game textures that ThreadLoading loads.
+    class GameTextures
+    {
+        public Texture2D itemTex;
+        public Texture2D weaponsTex;
+        public Texture2D particlesTex;
+        public Texture2D explosion1Tex;
+        public TexturePack explosion1TexPack;
+        public Texture2D stickersTex;
+        public Texture2D shadowTex;
+        public Texture2D[] zombieTextures;
+        public Texture2D[] mummyTextures;
+        public GenericBatchedGameTexture[] floorCeilTexture;
+        public GenericBatchedGameTexture[] wallTexture;
+    }
 }

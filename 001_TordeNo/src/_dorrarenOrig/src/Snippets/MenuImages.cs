@@ -2,9 +2,9 @@ using Microsoft.Xna.Framework.Graphics;
 
 namespace TordeNo
 {
-	//! The menus' texture atlas, whose regions MenuGfx names.
-	class MenuImages
-	{
-		public Texture2D menuTexture;
-	}
+    //! The menus' texture atlas, whose regions MenuGfx names.
+    class MenuImages
+    {
+        public Texture2D menuTexture;
+    }
 }

@@ -1,10 +1,10 @@
 namespace TordeNo
 {
-	public enum Direction4Ways
-	{
-		Up,
-		Down,
-		Left,
-		Right
-	}
+    public enum Direction4Ways
+    {
+        Up,
+        Down,
+        Left,
+        Right
+    }
 }

@@ -1,7 +1,7 @@
 namespace TordeNo
 {
-	public interface IInteractiveObject
-	{
-		void objectAction(Cell sender);
-	}
+    public interface IInteractiveObject
+    {
+        void objectAction(Cell sender);
+    }
 }

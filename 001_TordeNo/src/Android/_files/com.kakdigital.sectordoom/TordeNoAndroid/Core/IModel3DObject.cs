@@ -1,7 +1,7 @@
 namespace TordeNo
 {
-	public interface IModel3DObject
-	{
-		bool draw3DModel();
-	}
+    public interface IModel3DObject
+    {
+        bool draw3DModel();
+    }
 }

@@ -1,7 +1,7 @@
 namespace TordeNo
 {
-	public interface IPickable
-	{
-		bool pick(IngameLiveThing picker);
-	}
+    public interface IPickable
+    {
+        bool pick(IngameLiveThing picker);
+    }
 }

@@ -2,8 +2,8 @@ using Microsoft.Xna.Framework;
 
 namespace TordeNo
 {
-	public interface IReceiveDamage
-	{
-		float receiveDamage(Vector2 hitPos, IngameLiveThing attacker, float damage);
-	}
+    public interface IReceiveDamage
+    {
+        float receiveDamage(Vector2 hitPos, IngameLiveThing attacker, float damage);
+    }
 }
