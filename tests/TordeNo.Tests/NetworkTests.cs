@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using Snippets;
@@ -95,11 +96,6 @@ namespace TordeNo.Tests
 			Assert.True(waitFor(() => sent("player.php").Any(r => r.bodyText.Contains("{n}ana"))));
 		}
 
-		static void sendPlayerLog(KMLWriter kml)
-		{
-			NetThread.addMessageToRequestQueue("bd.php", "BD", kml, NetFlags.IsImportant);
-		}
-
 		//! Waits until a message queued after the others has arrived (they are sent in order).
 		static void waitForAllSent()
 		{
@@ -107,30 +103,42 @@ namespace TordeNo.Tests
 			Assert.True(waitFor(() => GameServer.received().Any(r => r.bodyText.Contains("{msg}last"))));
 		}
 
+		//! Runs the program to its menu, so that g.playerLog is the one its initialisation creates;
+		//! what the run sent is delivered and forgotten.
+		static void runToMenu()
+		{
+			ProgramRun.clearStorage();
+			Assert.True(ProgramRun.run(() => g.status == FSMStatus.FSM_MENU));
+			g.playerLog.flush();
+			waitForAllSent();
+			GameServer.clearReceived();
+		}
+
 		[Fact]
 		public void TrackerEventIsRecordedAndGoesToThePlayerLog()
 		{
-			g.playerLog = new BDLog(sendPlayerLog);
+			runToMenu();
 			TrackerManager.trackEvent("rate", "yes", "");
 			g.playerLog.flush();
-			Assert.Contains(TrackerManager.googleTracker.events, e => e[0] == "rate" && e[1] == "yes");
+			GoogleTracker tracker = (GoogleTracker)typeof(TrackerManager).GetField("googleTracker", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			Assert.Contains(tracker.events, e => e[0] == "rate" && e[1] == "yes");
 			Assert.True(waitFor(() => sent("bd.php").Any(r => r.bodyText.Contains("{a}rate\n\t{b}yes"))));
 		}
 
 		[Fact]
 		public void PlayerLogSendsFullBlocksInOrderAndNothingWhenEmpty()
 		{
-			g.cfg = new GameConfig();
-			BDLog log = new BDLog(sendPlayerLog);
+			runToMenu();
+			int od = g.cfg.bdOrder;
 			for(int i = 0; i < 100; i++)
-				log.addToLog("shot", i);
-			log.flush();
-			log.flush();
+				g.playerLog.addToLog("shot", i);
+			g.playerLog.flush();
+			g.playerLog.flush();
 			waitForAllSent();
 			GameServer.Request[] blocks = sent("bd.php");
 			Assert.Equal(2, blocks.Length);
-			Assert.Contains("{od}0", blocks[0].bodyText);
-			Assert.Contains("{od}1", blocks[1].bodyText);
+			Assert.Contains("{od}" + od + "\n", blocks[0].bodyText);
+			Assert.Contains("{od}" + (od + 1) + "\n", blocks[1].bodyText);
 			Assert.Contains("{b}99", blocks[1].bodyText);
 		}
 
