@@ -10,7 +10,6 @@ namespace TordeNo
 		public bool onlineGame;
 
 		public IngameMenuType ingameMenu;
-		public bool pauseMode;
 		public bool exitingLevel;
 		[System.Xml.Serialization.XmlIgnore]
 		public StairsObject exitObject;
@@ -21,7 +20,6 @@ namespace TordeNo
 		public int timePerGame;
 		public int invulnerableTime;
 		public float redScreenTint;
-		public int startingBoost;
 		public int lives;
 
 		public int score;
