@@ -142,7 +142,7 @@ namespace TordeNo.Tests
 			Assert.Equal(4, phase);
 			Assert.True(g.menuManager.getCurrentMenu() is MenuWifiEndGame);
 			Assert.True(g.partida.onlineGame);
-			Assert.True(FileIO.contentFileExists(string.Format("maps/{0:000}/{1}.zmp", g.partida.nCity, g.partida.nLevel)));
+			Assert.True(Level.mapShips(g.partida.nCity, g.partida.nLevel));
 			MPPlayer other = g.multiplayer.getPlayerById(peerId);
 			Assert.Equal(80f, other.hp);
 			Assert.Equal(15f, damageToPeer);

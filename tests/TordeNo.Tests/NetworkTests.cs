@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using Snippets;
@@ -120,8 +119,7 @@ namespace TordeNo.Tests
 			runToMenu();
 			TrackerManager.trackEvent("rate", "yes", "");
 			g.playerLog.flush();
-			GoogleTracker tracker = (GoogleTracker)typeof(TrackerManager).GetField("googleTracker", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-			Assert.Contains(tracker.events, e => e[0] == "rate" && e[1] == "yes");
+			Assert.Contains(ShopTests.tracker.events, e => e[0] == "rate" && e[1] == "yes");
 			Assert.True(waitFor(() => sent("bd.php").Any(r => r.bodyText.Contains("{a}rate\n\t{b}yes"))));
 		}
 

@@ -22,7 +22,7 @@ namespace TordeNo.Tests
 			GameStorage.saveData();
 		}
 
-		static GoogleTracker tracker => (GoogleTracker)typeof(TrackerManager).GetField("googleTracker", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		internal static GoogleTracker tracker => (GoogleTracker)typeof(TrackerManager).GetField("googleTracker", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
 		static string lastExternalAddress()
 		{

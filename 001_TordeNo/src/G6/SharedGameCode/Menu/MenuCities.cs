@@ -13,7 +13,7 @@ namespace TordeNo.Menu
 		public override void Initialize()
 		{
 			for (int nCity = 0; nCity < hasLevels.Length; nCity++)
-				hasLevels[nCity] = FileIO.contentFileExists(string.Format("maps/{0:000}/0.zmp", nCity));
+				hasLevels[nCity] = Level.mapShips(nCity, 0);
 		}
 
 		static float getCityStars(int nCity)

@@ -27,7 +27,7 @@ namespace TordeNo.Menu
 				{
 					Sound.playSfx(Sound.accept);
 					int nLevel = cpp.atoi(retVal.Substring(5));
-					if (!FileIO.contentFileExists(string.Format("maps/{0:000}/{1}.zmp", g.partida.nCity, nLevel)))
+					if (!Level.mapShips(g.partida.nCity, nLevel))
 					{
 						g.menuManager.addMenu(new MenuPopups(MenuPopupType.LevelNotDoneYet));
 						return;

@@ -177,7 +177,7 @@ namespace TordeNo
             int level;
             do
                 level = cpp.randBetween(0, 36);
-            while (!FileIO.contentFileExists(string.Format("maps/{0:000}/{1}.zmp", level / 6, level % 6)));    // only levels whose map ships
+            while (!Level.mapShips(level / 6, level % 6));
             kml.writeProperty("lv", level);
             kml.writeProperty("gt", g.online.totalGameTime);
 

@@ -667,7 +667,7 @@ namespace TordeNo
             }
             else
             {
-                nextLevel = FileIO.contentFileExists(string.Format("maps/{0:000}/{1}.zmp", g.partida.nCity, g.partida.nLevel + 1));
+                nextLevel = Level.mapShips(g.partida.nCity, g.partida.nLevel + 1);
             }
             
 

@@ -88,6 +88,12 @@ namespace TordeNo
 			}
 		}
 
+		//! Whether the map of a city's level ships with the game.
+		public static bool mapShips(int nCity, int nLevel)
+		{
+			return FileIO.contentFileExists(string.Format("maps/{0:000}/{1}.zmp", nCity, nLevel));
+		}
+
 		public bool loadMap(String fn)
 		{
 			MemoryStream fileMS=FileIO.readLocalFile(fn);
