@@ -55,7 +55,8 @@ namespace TordeNo
 			kml.writeSerializedProperty("partida", g.partida);
 			kml.writeSerializedProperty("player", g.player);
 			g.level.saveTombstone(kml);
-			Control.saveTombstoneRailShooter(kml);
+			if(pcfg.railModeVersion)
+				Control.saveTombstoneRailShooter(kml);
 			FileIO.writeLocalFile(TombstoneFile, kml);
 		}
 

@@ -209,6 +209,7 @@ namespace TordeNo.Tests
 				pick("hardControl");
 				if(g.status == FSMStatus.FSM_MENU && g.menuManager.getCurrentMenu() is MenuMain)
 				{
+					g.partida.nCity = 0;
 					g.partida.nLevel = 1;
 					g.game.loadLevel();
 					g.mainFSM.initPlay();
@@ -221,6 +222,38 @@ namespace TordeNo.Tests
 			Assert.Equal(FSMStatus.FSM_PLAYING, g.status);
 			Assert.Equal(1, g.partida.rescued);
 			Assert.Equal(5f, g.partida.finalStarScore);
+		}
+
+		[Fact]
+		public void WithoutTheRailsANewPlayersPlayWalksTheTutorialToItsReport()
+		{
+			ProgramRun.clearStorage();
+			pcfg.railModeVersion = false;
+			(int city, int index, bool passed)? report = null;
+			try
+			{
+				Assert.True(ProgramRun.run(() => report != null && (g.status == FSMStatus.FSM_MENU || g.partida.nCity == 0), 90, () =>
+				{
+					pick();
+					if(g.status != FSMStatus.FSM_PLAYING || g.partida.nCity != -1)
+						return;
+					if(g.partida.ingameMenu == IngameMenuType.ReportMode)
+					{
+						report = report ?? (g.partida.nCity, Tutorial.currentIndex, g.cfg.tutorialPassed);
+						MenuGenerator.setForcedNextOptionIfAvailable("continueTutorial");
+					}
+					else if(!g.partida.exitingLevel)	// walks onto the next marker, then onto the stairs
+						g.player.position = (g.level.objectList.FirstOrDefault(o => o is GameFlowControl && o.visible)
+							?? g.level.objectList.First(o => o is StairsObject)).position;
+				}));
+			}
+			finally
+			{
+				pcfg.railModeVersion = true;
+			}
+			Assert.Equal((-1, 8, true), report);
+			Assert.Contains("<tutorialPassed>true</tutorialPassed>",
+				System.IO.File.ReadAllText(System.IO.Path.Combine(ProgramRun.home, "Documents", "tordeno.kml")));
 		}
 
 		[Fact]
