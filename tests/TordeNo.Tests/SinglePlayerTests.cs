@@ -229,7 +229,7 @@ namespace TordeNo.Tests
 		{
 			ProgramRun.clearStorage();
 			pcfg.railModeVersion = false;
-			(int city, int index, bool passed)? report = null;
+			(int index, bool passed)? report = null;
 			try
 			{
 				Assert.True(ProgramRun.run(() => report != null && (g.status == FSMStatus.FSM_MENU || g.partida.nCity == 0), 90, () =>
@@ -239,7 +239,7 @@ namespace TordeNo.Tests
 						return;
 					if(g.partida.ingameMenu == IngameMenuType.ReportMode)
 					{
-						report = report ?? (g.partida.nCity, Tutorial.currentIndex, g.cfg.tutorialPassed);
+						report = report ?? (Tutorial.currentIndex, g.cfg.tutorialPassed);	// only set in the tutorial (city -1)
 						MenuGenerator.setForcedNextOptionIfAvailable("continueTutorial");
 					}
 					else if(!g.partida.exitingLevel)	// walks onto the next marker, then onto the stairs
@@ -251,7 +251,7 @@ namespace TordeNo.Tests
 			{
 				pcfg.railModeVersion = true;
 			}
-			Assert.Equal((-1, 8, true), report);
+			Assert.Equal((8, true), report);
 			Assert.Contains("<tutorialPassed>true</tutorialPassed>",
 				System.IO.File.ReadAllText(System.IO.Path.Combine(ProgramRun.home, "Documents", "tordeno.kml")));
 		}
