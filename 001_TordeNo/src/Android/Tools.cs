@@ -391,8 +391,8 @@ namespace Snippets {
 		}
 
 		public static bool between(float val, float v1, float v2) {
-			if (v1 < val) return false;
-			if (v2 >= val) return false;
+			if (v1 > val) return false;
+			if (v2 < val) return false;
 			return true;
 		}
 
