@@ -78,6 +78,26 @@ namespace TordeNo.Tests
 		}
 
 		[Fact]
+		public void AZombiesBlowMissesAPlayerWhoStepsOutOfItsReach()
+		{
+			ProgramRun.clearStorage();
+			ZombieEnemy zombie = null;
+			float hpBefore = -1;
+			Assert.True(ProgramRun.run(() => hpBefore >= 0 && zombie.getStatus() != EnemyStatus.MeleeAttack, 60, () =>
+			{
+				pick();
+				if(g.status != FSMStatus.FSM_PLAYING || hpBefore >= 0)
+					return;
+				zombie = zombie ?? liveEnemies().OfType<ZombieEnemy>().First();
+				bool attacking = zombie.getStatus() == EnemyStatus.MeleeAttack;
+				zombie.position = g.player.position + new Vector2(attacking ? 0.9f : 0.5f, 0);	// once the blow starts, 0.9 away
+				if(attacking)
+					hpBefore = g.player.hp;
+			}));
+			Assert.Equal(hpBefore, g.player.hp);
+		}
+
+		[Fact]
 		public void TheLevelWonSavesItsStarsAndUnlocksTheNext()
 		{
 			ProgramRun.clearStorage();

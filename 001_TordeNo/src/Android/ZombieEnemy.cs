@@ -178,7 +178,7 @@ namespace TordeNo
                         distance = distanceSquareTo(targetGameObject);
 
 
-                        if (distance * distance < distanceToHitPlayer * 1.2f)
+                        if (distance < (distanceToHitPlayer * 1.2f) * (distanceToHitPlayer * 1.2f))
                         {
                             if (targetGameObject is Player)
                                 (targetGameObject as Player).receiveDamage(position, this, meleeDamage());
