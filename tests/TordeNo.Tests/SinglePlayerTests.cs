@@ -110,6 +110,9 @@ namespace TordeNo.Tests
 			Assert.Equal(5f, g.partida.finalStarScore);
 			Assert.False(GameStorage.isTombstoneAvailable());
 			Assert.False(g.level.objectList.First(o => o is MoneyObject).visible);
+			ArmorPlusObject armor = g.level.objectList.OfType<ArmorPlusObject>().First();
+			g.player.armor = armor.armorMax;	// as bought in the shop
+			Assert.False(armor.pick(g.player));
 
 			// the next run finds level 1 open on MenuLevel and starts it
 			Assert.True(ProgramRun.run(() => g.status == FSMStatus.FSM_PLAYING && g.partida.nLevel == 1, 60, () => pick(level: 1)));

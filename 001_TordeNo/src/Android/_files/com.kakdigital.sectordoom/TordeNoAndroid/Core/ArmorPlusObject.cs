@@ -10,7 +10,7 @@ namespace TordeNo
         
         public bool pick(IngameLiveThing picker)
         {
-            if (picker.armor > armorMax)
+            if (picker.armor >= armorMax)
                 return false;
 
             picker.armor += armorPlus;
