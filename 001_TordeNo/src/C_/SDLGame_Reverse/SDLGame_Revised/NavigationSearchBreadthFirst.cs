@@ -64,6 +64,7 @@ namespace TordeNo
             if (start == end) 
             {
                 navigationResult[0] = start;
+                if (start != null) start.sInfo.distanceFromStart = 0.0f;
                 nElements = 1;
                 return navigationResult;
             }
