@@ -186,7 +186,7 @@ namespace Snippets
             {
                 mSignInClicked = true;
                 this.mGoogleApiClient.Connect();
-                if (this != null)
+                if (this.AutomaticConnectionStatusChanged != null)
                     this.AutomaticConnectionStatusChanged(this, AutomaticConnectionEventArgs.True);
             }
         }
@@ -308,7 +308,7 @@ namespace Snippets
                 }
 				else if (resultCode == Result.Canceled)
                 {
-                    if (this != null)
+                    if (this.AutomaticConnectionStatusChanged != null)
                         this.AutomaticConnectionStatusChanged(this, AutomaticConnectionEventArgs.False);
                     runActionsAfterSignIn();
                 }
