@@ -463,6 +463,10 @@ namespace TordeNo
 
         public static bool isTouchDisabled()
         {
+            if (_disableTouchUntilFingersOut && Snippets.GestureManager.getTouchState().Count == 0)
+            {
+                _disableTouchUntilFingersOut = false;
+            }
             return _disableTouchUntilFingersOut;
         }
 
@@ -751,6 +755,9 @@ namespace TordeNo
 
         private static void processAutoControlMode_Switch()
         {
+            if (autoModeStep == 0 && getPreviousNode() == null)
+                autoModeStep = 1;
+
             if (autoModeStep == 0)
             {
                 RailNode prevNode = getPreviousNode();
