@@ -296,7 +296,7 @@ namespace Snippets
 				sbe.DiffuseColor = Color.White.ToVector3();
 				sbe.AmbientLightColor = Color.White.ToVector3();
 				sbe.SpecularColor = Color.Black.ToVector3();
-				sbe.WeightsPerVertex = maxSkinningBones;
+				sbe.WeightsPerVertex = maxSkinningBones <= 1 ? 1 : (maxSkinningBones == 2 ? 2 : 4);
 				sbe.EmissiveColor = Color.Black.ToVector3();
 				this.effect = sbe;
 			}
