@@ -296,6 +296,9 @@ namespace Snippets
 
 		private void computeApproximateBoundingBox()
 		{
+			if (this.nodeList == null || this.nodeListWithMeshes == null)
+				return;
+
 			// First recompute the transforms... (this computation should be hidden away from the user...)
 			this.computeWorldTransforms();
 
@@ -465,7 +468,7 @@ namespace Snippets
 		{
 			// DANGEROUS: might be null if we are rendering a model not through a route where
 			// this can't be guaranteed!
-			if (id < 0 || id >= materialList.Length)
+			if (materialList == null || id < 0 || id >= materialList.Length)
 				return null;
 
 			return materialList[id];
