@@ -113,7 +113,7 @@ namespace TordeNo
                 return;
             }
             g.log("Joined room ok");
-            if(this != null)
+            if (RoomCreated != null)
                 RoomCreated(statusCode != 0);
         }
 
@@ -130,7 +130,10 @@ namespace TordeNo
         public void OnRoomConnected(int statusCode, IRoom room)
         {
             if (statusCode != 0)
+            {
                 g.log("connected  Room error");
+                return;
+            }
             else
                 g.log("connected room ok");
             currentRoom = room;
@@ -160,7 +163,7 @@ namespace TordeNo
             }
             g.log("Room created");
             currentRoom = room;
-            if (this != null)
+            if (RoomCreated != null)
                 RoomCreated(statusCode != 0);
             showWaitingRoom();
         }
@@ -209,7 +212,7 @@ namespace TordeNo
 
         public void OnConnectedToRoom(IRoom room)
         {
-            if(this != null)
+            if (PlayerListChanged != null)
                 this.PlayerListChanged(room);
         }
 
@@ -240,25 +243,25 @@ namespace TordeNo
 
         public void OnPeerJoined(IRoom room, IList<string> participantIds)
         {
-            if (this != null)
+            if (PlayerListChanged != null)
                 this.PlayerListChanged(room);
         }
 
         public void OnPeerLeft(IRoom room, IList<string> participantIds)
         {
-            if (this != null)
+            if (PlayerListChanged != null)
                 this.PlayerListChanged(room);
         }
 
         public void OnPeersConnected(IRoom room, IList<string> participantIds)
         {
-            if (this != null)
+            if (PlayerListChanged != null)
                 this.PlayerListChanged(room);
         }
 
         public void OnPeersDisconnected(IRoom room, IList<string> participantIds)
         {
-            if (this != null)
+            if (PlayerListChanged != null)
                 this.PlayerListChanged(room);
         }
 
