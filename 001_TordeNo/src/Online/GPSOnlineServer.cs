@@ -358,6 +358,7 @@ namespace TordeNo
             if (statusCode != GamesStatusCodes.StatusOk)
             {
                 g.log("OnRoomConnected error");
+                return;
             }
             else
             {
