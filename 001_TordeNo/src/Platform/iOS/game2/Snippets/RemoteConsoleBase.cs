@@ -85,19 +85,28 @@ namespace Snippets
 			dataGram.Completed += OnReadCallback;
 			
 			readDone.Reset();
-			mainSocket.ReceiveAsync(dataGram);
-			readDone.WaitOne();
+			if (mainSocket.ReceiveAsync(dataGram))
+				readDone.WaitOne();
+			if (dataGram.SocketError != SocketError.Success || dataGram.BytesTransferred == 0)
+				throw new SocketException((int)dataGram.SocketError);
 			
 			int len = BitConverter.ToInt32(buf, 0);
 			
 			buf = new byte[len];
-			dataGram = new SocketAsyncEventArgs();
-			dataGram.SetBuffer(buf, 0, buf.Length);
-			dataGram.Completed += OnReadCallback;
-			
-			readDone.Reset();
-			mainSocket.ReceiveAsync(dataGram);
-			readDone.WaitOne();
+			int offset = 0;
+			while (offset < len)
+			{
+				dataGram = new SocketAsyncEventArgs();
+				dataGram.SetBuffer(buf, offset, len - offset);
+				dataGram.Completed += OnReadCallback;
+				
+				readDone.Reset();
+				if (mainSocket.ReceiveAsync(dataGram))
+					readDone.WaitOne();
+				if (dataGram.SocketError != SocketError.Success || dataGram.BytesTransferred == 0)
+					throw new SocketException((int)dataGram.SocketError);
+				offset += dataGram.BytesTransferred;
+			}
 			
 			return cpp.bytesToString(buf);
 		}
