@@ -29,7 +29,7 @@ namespace Snippets {
         private static void receiveTouchPanelGestures() {
             while (TouchPanel.IsGestureAvailable) {
                 GestureSample gesture = TouchPanel.ReadGesture();
-                gesture = new GestureSample(gesture.GestureType, gesture.Timestamp, CoordConv.screenToGUI(new Vector2(gesture.Position.X, gesture.Position.Y)) + new Vector2(0f, (float)extraYOffset), gesture.Position2 + new Vector2(0f, (float)extraYOffset), gesture.Delta, gesture.Delta2);
+                gesture = new GestureSample(gesture.GestureType, gesture.Timestamp, CoordConv.screenToGUI(new Vector2(gesture.Position.X, gesture.Position.Y)) + new Vector2(0f, (float)extraYOffset), CoordConv.screenToGUI(new Vector2(gesture.Position2.X, gesture.Position2.Y)) + new Vector2(0f, (float)extraYOffset), gesture.Delta, gesture.Delta2);
 
                 gestureList.Add(gesture);
 
