@@ -98,7 +98,10 @@ namespace TordeNo
                         }
 
                         googleTracker.keepAlive("menu " + menuCode);
-                        g.playerLog.addToLog("ka", "menu " + menuCode, null);
+                        if (g.playerLog != null)
+                        {
+                            g.playerLog.addToLog("ka", "menu " + menuCode, null);
+                        }
                     }
 
                     break;
