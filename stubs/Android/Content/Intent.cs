@@ -12,6 +12,7 @@ namespace Android.Content
 		public Type Component { get; private set; }
 		public string Action { get; private set; }
 		public Android.Net.Uri Data { get; private set; }
+		public string Type { get; private set; }
 		public Bundle Extras { get; } = new Bundle();
 
 		public Intent()
@@ -32,6 +33,12 @@ namespace Android.Content
 		public Intent SetData(Android.Net.Uri uri)
 		{
 			Data = uri;
+			return this;
+		}
+
+		public Intent SetType(string type)
+		{
+			Type = type;
 			return this;
 		}
 

@@ -474,6 +474,7 @@ namespace TordeNo
     public static void share(string text)
     {
       var intent = new Android.Content.Intent("android.intent.action.SEND");
+      intent.SetType("text/plain");
       intent.PutExtra("android.intent.extra.TEXT", text);
       g.activity.StartActivity(intent);
     }
