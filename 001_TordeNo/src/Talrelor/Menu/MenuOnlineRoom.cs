@@ -99,6 +99,7 @@ namespace TordeNo.Menu
                         string st = string.Format("You and {0} other players are ready.", numConnectedPlayers);
                         g.defaultFont.print(g.spriteBatch, 200, 200, st);
                         status = Status.GameCountdown;
+                        startGame();
                     }
                     break;
                 case Status.HandshakeDecideLevel:
