@@ -49,6 +49,7 @@ namespace TordeNo.Menu
             {
                 switch (buttonPressed)
                 {
+                    case "okOnline":
                     case "dismissMessage":
                         g.backPressed = true;
                         return false;
