@@ -86,7 +86,7 @@ namespace Snippets
 			bitmap.CopyPixelsFromBuffer(intBuffer);
 			MemoryStream memoryStream = new MemoryStream();
 			bitmap.Compress(Bitmap.CompressFormat.Jpeg, 50, memoryStream);
-			byte[] result = memoryStream.GetBuffer();
+			byte[] result = memoryStream.ToArray();
 			bitmap.Recycle();
 			bitmap.Dispose();
 			srcPixels = null;
