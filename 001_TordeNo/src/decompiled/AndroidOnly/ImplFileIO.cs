@@ -33,9 +33,12 @@ namespace Snippets
 			{
 				return null;
 			}
-			MemoryStream memoryStream = new MemoryStream();
-			stream.CopyTo(memoryStream);
-			return new MemoryStream(memoryStream.ToArray());
+			using (stream)
+			{
+				MemoryStream memoryStream = new MemoryStream();
+				stream.CopyTo(memoryStream);
+				return new MemoryStream(memoryStream.ToArray());
+			}
 		}
 
 		public bool contentFileExists(string fn)
