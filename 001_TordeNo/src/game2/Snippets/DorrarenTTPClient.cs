@@ -165,18 +165,22 @@ namespace Snippets
 					if (!socket.ReceiveAsync(recvArg2)) receiveCompletedCallback(socket, recvArg2);
 					recvDone.WaitOne();
 					
-					if (ms.Length == oldLength)
+					if (ms.Length == oldLength && !errorReceiving)
 						break;
 						
 					if (errorReceiving)
+					{
+						socket.Close();
+						requestDone.Set();
 						return;
+					}
 					
 					if (!headersRemoved)
 					{
 						processSearchHeaders(ref ms, out headersRemoved, out clVal, out requestHeaders);
 					}
 				}
-				while (!headersRemoved || ms.Length < clVal);
+				while (!headersRemoved || clVal < 0 || ms.Length < clVal);
 
 				receivedData = ms.ToArray();
 				receivedHeaders = requestHeaders;
@@ -263,6 +267,7 @@ namespace Snippets
 				mainSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 			
 				receivedData = null;
+				errorReceiving = false;
 				
 				SocketAsyncEventArgs conn = new SocketAsyncEventArgs();
 				conn.RemoteEndPoint = end;
