@@ -33,6 +33,9 @@ namespace Snippets
 				remoteEndPoint = new IPEndPoint (ipAddr, port);
 				localEndPoint = new IPEndPoint (IPAddress.Any, port);
 
+				if (_clientWriter != null) _clientWriter.Close ();
+				if (_clientReader != null) _clientReader.Close ();
+
 				_clientWriter = new UdpClient ();
 				_clientWriter.EnableBroadcast = true;
 				bool multicast = (ipAddr.GetAddressBytes()[0] & 0xF0) == 224;
@@ -49,6 +52,7 @@ namespace Snippets
 				if (multicast) _clientReader.JoinMulticastGroup (ipAddr);
 
 				// Prêt à recevoir des messages
+				disconnected = false;
 				joined = true;
 
 				ThreadTools.runInThreadPool(()=>{receiveLoop();});
@@ -87,6 +91,7 @@ namespace Snippets
 
 		async void receiveLoop()
 		{
+			UdpClient reader = _clientReader;
 			try {
 
 				while (true) {
@@ -94,11 +99,12 @@ namespace Snippets
 					if (forceCloseRoom == true)
 						break;
 
-					UdpReceiveResult result = await _clientReader.ReceiveAsync ();
+					UdpReceiveResult result = await reader.ReceiveAsync ();
 					OnMessageReceived (result.Buffer);
 				}
 			} catch {
-				disconnected = true;
+				if (reader == _clientReader)
+					disconnected = true;
 			}
 		}
 
