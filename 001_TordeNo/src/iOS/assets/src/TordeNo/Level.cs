@@ -218,7 +218,7 @@ namespace TordeNo
 				{
 					if(isClonableEnemy(ge))
 					{
-						float currentRatio=(float)randomlyGenerated/(float)(enemyList.Count()-randomlyGenerated);
+						float currentRatio=(float)randomlyGenerated/(float)(enemyList.Count(e=>e!=null)-randomlyGenerated);
 						if(currentRatio<clonableRatio)
 						{
 							// Spawn a clone of the enemy as a wandering mob
