@@ -62,7 +62,7 @@ namespace Snippets
 				if (!loopAnimation) return false;
 				float publ_prevTime = previousTime;
 				float publ_nowTime = currentTime + (anim.endTime - anim.startTime);
-				if (time < anim.endTime) {
+				if (time <= currentTime) {
 					time += (anim.endTime - anim.startTime);
 				}
 				if (publ_prevTime < time && publ_nowTime >= time) return true;
