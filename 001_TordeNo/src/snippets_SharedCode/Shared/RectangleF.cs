@@ -52,10 +52,10 @@ namespace Snippets
 
 		public bool Contains(RectangleF other)
 		{
-			if (!Contains(new Vector2(other.x1, other.y1))) return false;
-			if (!Contains(new Vector2(other.x2, other.y1))) return false;
-			if (!Contains(new Vector2(other.x1, other.y2))) return false;
-			if (!Contains(new Vector2(other.x2, other.y2))) return false;
+			if (other.x1 < x1) return false;
+			if (other.x2 > x2) return false;
+			if (other.y1 < y1) return false;
+			if (other.y2 > y2) return false;
 			return true;
 		}
 
