@@ -189,21 +189,21 @@ namespace Snippets
 		public static UInt16 htons(UInt16 val)
 		{
 			// Assumes host is little endian
-			return val;
+			return System.Buffers.Binary.BinaryPrimitives.ReverseEndianness(val);
 		}
 
 		//! Converts an int from network byte order to host byte order.
 		public static Int32 htonl(Int32 val)
 		{
 			// Assumes host is little endian
-			return val;
+			return System.Buffers.Binary.BinaryPrimitives.ReverseEndianness(val);
 		}
 
 		//! Removes the extension from a filename
 		public static String removeExtension(String filename)
 		{
-			int i = filename.IndexOf('.');
-			if(i != -1)
+			int i = filename.LastIndexOf('.');
+			if(i != -1 && i > filename.LastIndexOfAny(new char[] { '/', '\\' }))
 				return filename.Substring(0, i);
 			else
 				return filename;
