@@ -34,19 +34,20 @@ namespace Snippets {
         }
 
         public static float spring(float t) {
+            t *= 1.1226f;
             if(t < 0.3535f) {
-                return 8 * sqr(1.226f * t);
+                return 8 * sqr(t);
             }
             
             if(t < 0.7408f) {
-                return 8 * sqr(1.226f * t - 0.54719f) + 0.7f;
+                return 8 * sqr(t - 0.54719f) + 0.7f;
             }
 
             if(t < 0.9644f) {
-                return 8 * sqr(1.226f * t - 0.8526f) + 0.9f;
+                return 8 * sqr(t - 0.8526f) + 0.9f;
             }
             
-            return 8 * sqr(1.226f * t - 1.0435f) + 0.95f;
+            return 8 * sqr(t - 1.0435f) + 0.95f;
         }
 
     }
