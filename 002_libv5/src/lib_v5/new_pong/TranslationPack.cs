@@ -95,7 +95,7 @@ namespace Snippets
             writeToMS(ms, "<resources>\n");
 
             foreach (string k in translation.Keys) {
-                writeToMS(ms, String.Format("\t<string name=\"{0}\">{1}</string>\n",k, translation[k]));
+                writeToMS(ms, String.Format("\t<string name=\"{0}\">{1}</string>\n", System.Security.SecurityElement.Escape(k), System.Security.SecurityElement.Escape(translation[k])));
             }
 
             writeToMS(ms, "</resources>\n");
