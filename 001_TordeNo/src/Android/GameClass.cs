@@ -900,7 +900,7 @@ namespace TordeNo
                                                 q = 511 - q;
                                             }
 
-                                            WallRender.drawCube(x, y, c.wallIndex, (int)((int)1024 + q), c.sticker);
+                                            WallRender.drawCube(x, y, c.wallIndex, 1024 + q, c.sticker);
                                             if (c.ceilIndex != -1)
                                             {
                                                 WallRender.drawCeiling(x, y, c.ceilIndex);

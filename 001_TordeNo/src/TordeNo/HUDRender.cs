@@ -62,8 +62,8 @@ namespace TordeNo
             {
                 Rectangle srcStopSign = MenuGfx.stopSignBtn;
                 float scalingFactor = (float)s / (float)mr.Width;
-                int w = (int)((float)srcStopSign.Width * scalingFactor);
-                int h = (int)((float)srcStopSign.Height * scalingFactor);
+                int w = (int)(srcStopSign.Width * scalingFactor);
+                int h = (int)(srcStopSign.Height * scalingFactor);
 
                 dst = new Rectangle(g.guiWidth - 60 - w / 2, 125, w, h);
                 g.spriteBatch.Draw(g.img.menuTexture, dst, srcStopSign, Color.White);
