@@ -165,15 +165,15 @@ namespace Snippets
 					if (!socket.ReceiveAsync(recvArg2)) receiveCompletedCallback(socket, recvArg2);
 					recvDone.WaitOne();
 					
-					if (ms.Length == oldLength && !errorReceiving)
-						break;
-						
 					if (errorReceiving)
 					{
 						socket.Close();
 						requestDone.Set();
 						return;
 					}
+					
+					if (ms.Length == oldLength)
+						break;
 					
 					if (!headersRemoved)
 					{

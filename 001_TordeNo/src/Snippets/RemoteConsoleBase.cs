@@ -78,26 +78,25 @@ namespace Snippets
 
 		string readData()
 		{
-			SocketAsyncEventArgs dataGram = new SocketAsyncEventArgs();
-			
 			byte[] buf = new byte[4];
-			dataGram.SetBuffer(buf, 0, buf.Length);
-			dataGram.Completed += OnReadCallback;
-			
-			readDone.Reset();
-			if (mainSocket.ReceiveAsync(dataGram))
-				readDone.WaitOne();
-			if (dataGram.SocketError != SocketError.Success || dataGram.BytesTransferred == 0)
-				throw new SocketException((int)dataGram.SocketError);
+			receive(buf);
 			
 			int len = BitConverter.ToInt32(buf, 0);
 			
 			buf = new byte[len];
+			receive(buf);
+			
+			return cpp.bytesToString(buf);
+		}
+		
+		//! Fills buf from the socket, however many segments it arrives in.
+		void receive(byte[] buf)
+		{
 			int offset = 0;
-			while (offset < len)
+			while (offset < buf.Length)
 			{
-				dataGram = new SocketAsyncEventArgs();
-				dataGram.SetBuffer(buf, offset, len - offset);
+				SocketAsyncEventArgs dataGram = new SocketAsyncEventArgs();
+				dataGram.SetBuffer(buf, offset, buf.Length - offset);
 				dataGram.Completed += OnReadCallback;
 				
 				readDone.Reset();
@@ -107,8 +106,6 @@ namespace Snippets
 					throw new SocketException((int)dataGram.SocketError);
 				offset += dataGram.BytesTransferred;
 			}
-			
-			return cpp.bytesToString(buf);
 		}
 	}
 }
