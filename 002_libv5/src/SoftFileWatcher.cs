@@ -128,8 +128,8 @@ namespace Snippets
 				DateTime dt = fileIO.getFileTimestamp (watchedFiles[i].fileName);
 				if(dt.Ticks > watchedFiles[i].lastNotifiedModificationTimestamp.Ticks)
 				{
-					watchedFiles[i].action();
 					watchedFiles[i].lastNotifiedModificationTimestamp = dt;
+					watchedFiles[i].action();
 				}
 			}
 		}

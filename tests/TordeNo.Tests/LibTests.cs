@@ -171,6 +171,15 @@ namespace TordeNo.Tests
 			w.removeWatch("a.txt", "me");
 			w.update(700);
 			Assert.Equal(1, calls);
+
+			// A watch that removes itself when called leaves the next watch's change to be told.
+			int other = 0;
+			w.addWatch("a.txt", "me", () => w.removeWatch("a.txt", "me"));
+			w.addWatch("b.txt", "me", () => other++);
+			io.stamp = io.stamp.AddSeconds(1);
+			w.update(900);
+			w.update(1100);
+			Assert.Equal(1, other);
 		}
 	}
 }
